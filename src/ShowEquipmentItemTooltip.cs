@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+public class ShowEquipmentItemTooltip : ShowTooltip
+{
+    private Dictionary<UnitCommand, string> _commandTooltipTexts = new Dictionary<UnitCommand, string>();
+
+    public void AddTooltipText(UnitCommand command, string text)
+    {
+        _commandTooltipTexts.AddOrSet(command, text);
+    }
+
+    protected override void InitTooltip()
+    {
+        // Clears any text on each hover start, so the tooltip is empty unless SetTooltip runs
+        // again afterwards.
+        SetTooltip(string.Empty, 0, 1);
+        base.InitTooltip();
+    }
+
+    public override void SetTooltip(string text, int maxWidth = 0, int lineCount = 1)
+    {
+        // The command texts gathered above are not used here; only the given text is shown.
+        var tooltip = text;
+        base.SetTooltip(tooltip, maxWidth, lineCount);
+    }
+}

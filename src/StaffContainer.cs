@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using JetBrains.Annotations;
+using UnityEngine;
+
+[Serializable]
+public class StaffContainer : ScriptableObject
+{
+    public const string StaffContainerPath = "Scriptable Objects/StaffContainer";
+    private static StaffContainer _instance;
+
+    [HideInInspector] 
+    [SerializeField]
+    public List<StaffTemplate> AllStaff = new List<StaffTemplate>();
+    
+    public static StaffContainer Instance
+    {
+        get
+        {
+			// Loaded once from Resources and cached; stays null and logs an error each access if
+			// the asset is missing.
+			if (_instance == null)
+			{
+		            _instance = (StaffContainer) Resources.Load (StaffContainerPath, typeof(StaffContainer));
+
+		            if (_instance == null)
+		            {
+		                Debug.LogError(
+		                    "Cannot load StaffContainer from " + StaffContainerPath + ". Please create VehicleContainer ( Tools -> Create StaffContainer )");
+		            }
+		    }
+		    
+            return _instance;
+        }
+    }
+
+    public void Init()
+    {
+        // Seeds one template per staff type only when the list is empty, so edited lists are kept.
+        if (AllStaff.Count==0)
+        {
+            var types = Enum.GetValues(typeof(StaffTemplate.Type)) as StaffTemplate.Type[];
+            foreach (var type in types)
+            {
+                // The type with enum value zero is treated as "none" and gets no template.
+                if (type == default(StaffTemplate.Type)) continue;
+                AddStaff(type);
+            }
+        }
+    }
+
+    public void AddStaff([NotNull] StaffTemplate.Type type)
+    {
+        AllStaff.Add(new StaffTemplate(type));
+    }
+
+    public void RemoveStaff(StaffTemplate template)
+    {
+        AllStaff.Remove(template);
+    }
+
+    /// <summary>
+    /// Returns null for types without a matching case, including the default type.
+    /// </summary>
+    public Staff ConstructStaff(StaffTemplate template)
+    {
+        Staff result;
+        switch (template.StaffType)
+        {
+            case StaffTemplate.Type.Firefighter:
+                result = new Firefighter(template);
+                break;
+
+            case StaffTemplate.Type.Paramedic:
+                result = new Paramedic(template);
+                break;
+            
+            default:
+                result = null;
+                break;
+        }
+        return result;
+    }
+}

@@ -1,4 +1,3 @@
-using Assets.Scripts.Managers;
 using System;
 using UnityEngine;
 

@@ -2,6 +2,7 @@ using System;
 using Fragment;
 using Fragment.R2;
 using Fragment.R2.GUI;
+using Fragment.R2.PlayerProgression;
 using UnityEngine;
 
 public class ManageCrewListItem : MonoBehaviour

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Fragment.R2.PlayerProgression;
 
 /// <summary>
 /// Shows the most recently hired staff member and lets the player select that unit in the station.

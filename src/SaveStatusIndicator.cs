@@ -1,4 +1,3 @@
-using Fragment.R2.State;
 using SaveGameSystem;
 using UnityEngine;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using UnityEngine;
+using Fragment.R2.PlayerProgression;
 
 [Serializable]
 public class StaffContainer : ScriptableObject

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Linq;
 using UnityEngine;
 using Fragment;
-using JsonFx.Json;
 using Ionic.Zip;
 
 

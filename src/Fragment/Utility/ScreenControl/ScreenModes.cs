@@ -1,0 +1,8 @@
+namespace Fragment.Utility.ScreenControl
+{
+	public enum ScreenModes
+	{
+		Windowed,
+		FullScreen
+	}
+}

@@ -1,0 +1,51 @@
+using SaveGameSystem;
+
+/// <summary>
+/// Saves the game's own state to a slot, and loads a slot back: the map is entered first and the
+/// saved state is restored once it is up.
+/// </summary>
+public class SaveLoadSystem
+{
+    public SaveLoadSystem()
+    {
+        StateObjectHolder.StateActivated += HandleStateActivated;
+    }
+
+    public bool Save(string description, int slot)
+    {
+        SaveSystem.UnregisterAllObjects();
+        SaveSystem.RegisterObjectForSaving(AppManager.CurrentProgression);
+        return SaveSystem.SaveGameToSlot(slot, description);
+    }
+
+    public void Load(int slot)
+    {
+        AppManager.StartLoadingSave(slot);
+
+        // A map kept in memory is up already.
+        if (AppManager.IsLoadingSave && StateObjectHolder.IsStateInMemory(GameState.Type.Map))
+        {
+            Restore();
+        }
+    }
+
+    private void HandleStateActivated(GameState.Type state)
+    {
+        if (state == GameState.Type.Map && AppManager.IsLoadingSave)
+        {
+            Restore();
+        }
+    }
+
+    private void Restore()
+    {
+        try
+        {
+            SaveSystem.RestoreGameFromSlot(AppManager.SaveSlotToLoad);
+        }
+        finally
+        {
+            AppManager.FinishLoadingSave();
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the MasterAudio library (an outside audio library; no audio device here): a plain
+// replacement that keeps the volumes and mutes it is given. A bus is made when first asked for.
+using System.Collections.Generic;
+
+public class GroupBus
+{
+    public string busName;
+    public float volume = 1f;
+    public bool isMuted;
+}
+
+public static class MasterAudio
+{
+    static readonly Dictionary<string, GroupBus> Buses = new Dictionary<string, GroupBus>();
+
+    public static bool MixerMuted { get; set; }
+    public static bool PlaylistsMuted { get; set; }
+    public static float PlaylistMasterVolume { get; set; } = 1f;
+
+    public static GroupBus GrabBusByName(string busName)
+    {
+        GroupBus bus;
+        if (!Buses.TryGetValue(busName, out bus))
+        {
+            bus = new GroupBus { busName = busName };
+            Buses.Add(busName, bus);
+        }
+        return bus;
+    }
+
+    public static void SetBusVolumeByName(string busName, float newVolume)
+    {
+        GrabBusByName(busName).volume = newVolume;
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// A fresh world for each test: no objects, an empty data folder, the example's scenes.
+/// </summary>
+public static class TestWorld
+{
+    public static string DataPath { get; private set; }
+
+    public static void Reset()
+    {
+        Host.Echo = false;
+        Host.Reset();
+        DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
+        Host.PersistentDataPath = DataPath;
+        // Every GameState ever built stays in a static list; a new process would start without them.
+        ((IList)typeof(GameState).GetField("_allGameStates", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        Scenes.Register();
+    }
+
+    /// <summary>The example's start: the main menu, one frame run.</summary>
+    public static void Start()
+    {
+        Reset();
+        Host.LoadScene("MainMenu");
+        Host.Step();
+    }
+}

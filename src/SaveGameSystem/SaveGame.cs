@@ -22,8 +22,10 @@ namespace SaveGameSystem
         [NonSerialized] private readonly Dictionary<Type, ObjectSaveData> _staticMap = new Dictionary<Type, ObjectSaveData>();
 
         /// <summary>A map between involved objects and their save data.</summary>
+        /// <remarks>Keyed by reference: two distinct objects that are Equals (or two boxes of equal
+        /// structs) are two objects of the save.</remarks>
         [NonSerialized]
-        private readonly Dictionary<object, ObjectSaveData> _dataMap = new Dictionary<object, ObjectSaveData>();
+        private readonly Dictionary<object, ObjectSaveData> _dataMap = new Dictionary<object, ObjectSaveData>(ReferenceEqualityComparer.Instance);
 
         /// <summary>Maps Ids to restored objects.</summary>
         [NonSerialized] private readonly Dictionary<int, object> _objectMap = new Dictionary<int, object>();

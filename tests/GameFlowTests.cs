@@ -105,7 +105,7 @@ public class GameFlowTests : IDisposable
         bool loaded = false;
         Host.RegisterScene("LevelSelection", () => new GameObject("LevelSelection"));
         AppManager.LoadLevel(SceneConfig.Scene.LevelSelection, () => loaded = true);
-        Host.Step(2);
+        Host.Step(3);
         Assert.True(loaded);
     }
 

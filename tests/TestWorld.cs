@@ -19,6 +19,7 @@ public static class TestWorld
         Host.PersistentDataPath = DataPath;
         // Every GameState ever built stays in a static list; a new process would start without them.
         ((IList)typeof(GameState).GetField("_allGameStates", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        typeof(AppManager).GetField("_detectQuit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Scenes.Register();
     }
 

@@ -17,6 +17,11 @@ namespace UnityEngine
     {
     }
 
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
     public class Material : Object
     {
         public Material() { }

@@ -100,7 +100,9 @@ namespace UnityEngine
                     list.Add(Read(item, type.GetGenericArguments()[0]));
                 return list;
             }
-            object instance = Activator.CreateInstance(type, true);
+            // As Unity, a serialized class needs no parameterless constructor.
+            object instance = type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             Populate(instance, json);
             return instance;
         }

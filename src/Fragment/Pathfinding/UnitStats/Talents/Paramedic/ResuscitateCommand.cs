@@ -1,0 +1,6 @@
+/// <summary>
+/// Resuscitates a victim; granted by the ACLSTraining talent.
+/// </summary>
+public class ResuscitateCommand : UnitCommand
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Stabilizes a victim; granted by the ALSSpecialist talent.
+/// </summary>
+public class StabilizeVictimCommand : UnitCommand
+{
+}

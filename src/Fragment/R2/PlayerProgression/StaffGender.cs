@@ -1,0 +1,5 @@
+public enum StaffGender
+{
+    Male,
+    Female
+}

@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using Fragment.R2.PlayerProgression;
+
+/// <summary>
+/// A member of the player's crew, built from a StaffTemplate. Talents change the stats and grant
+/// skills.
+/// </summary>
+public abstract class Staff : Unit
+{
+    public enum Rank
+    {
+        Trainee,
+        Junior,
+        Regular,
+        Senior,
+        Veteran,
+        Chief
+    }
+
+    private StaffStats _stats;
+    private List<Talent> _talents = new List<Talent>();
+    private List<UnitCommand> _skills = new List<UnitCommand>();
+
+    /// <summary>
+    /// Takes the template's name key, type, rank and picture; health starts at the maximum.
+    /// </summary>
+    protected Staff(StaffTemplate template, StaffStats stats)
+    {
+        NameKey = template.LocalizationKey;
+        Type = template.StaffType;
+        StaffRank = template.StaffRank;
+        GUIPicture = template.GUIPicture;
+        _stats = stats;
+        Health = MaxHealth;
+    }
+
+    public string NameKey { get; private set; }
+
+    public string Name
+    {
+        get { return LocalizationHelper.Get(NameKey); }
+    }
+
+    public StaffTemplate.Type Type { get; private set; }
+
+    public Rank StaffRank { get; set; }
+
+    public string GUIPicture { get; private set; }
+
+    public StaffStats Stats
+    {
+        get { return _stats; }
+    }
+
+    public float MaxHealth
+    {
+        get { return _stats.MaxHealth; }
+    }
+
+    public float Health { get; set; }
+
+    public float Experience { get; set; }
+
+    public bool IsDead { get; set; }
+
+    public bool IsInjured
+    {
+        get { return CurrentStatus == Status.Injured; }
+    }
+
+    public float RemainingInjuryRecoveryTime { get; set; }
+
+    public Vehicle AssociatedVehicle { get; set; }
+
+    public Talent[] Talents
+    {
+        get { return _talents.ToArray(); }
+    }
+
+    /// <summary>
+    /// The commands the applied talents granted.
+    /// </summary>
+    public UnitCommand[] Skills
+    {
+        get { return _skills.ToArray(); }
+    }
+
+    /// <summary>
+    /// Merges the talent's stats (none when Stats is null) into this member's and adds its skills.
+    /// </summary>
+    public void ApplyTalent(Talent talent)
+    {
+        if (talent.Stats != null)
+        {
+            _stats.Merge(talent.Stats);
+        }
+
+        if (talent.Skills != null)
+        {
+            _skills.AddRange(talent.Skills);
+        }
+
+        _talents.Add(talent);
+    }
+}

@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using Fragment.R2;
+using Fragment.R2.PlayerProgression;
+
+/// <summary>
+/// A vehicle of the player's, built from a VehicleTemplate: its driver, the staff on board (up to
+/// the template's staff amount) and its tool slots (the template's tool amount).
+/// </summary>
+public abstract class Vehicle : Unit
+{
+    public enum Rarity
+    {
+        Common,
+        Rare
+    }
+
+    private List<Staff> _staff = new List<Staff>();
+    private ToolSlot[] _toolSlots;
+
+    protected Vehicle(VehicleTemplate template)
+    {
+        VehicleType = template.VehicleType;
+        StaffAmount = template.StaffAmount;
+        Driver = new Engineer();
+
+        _toolSlots = new ToolSlot[template.ToolAmount];
+        for (int i = 0; i < _toolSlots.Length; i++)
+        {
+            _toolSlots[i] = new ToolSlot();
+        }
+    }
+
+    public VehicleTemplate.Type VehicleType { get; private set; }
+
+    public int StaffAmount { get; private set; }
+
+    public Engineer Driver { get; private set; }
+
+    public Staff[] AssociatedStaff
+    {
+        get { return _staff.ToArray(); }
+    }
+
+    public ToolSlot[] ToolSlots
+    {
+        get { return _toolSlots; }
+    }
+
+    /// <summary>
+    /// The tools in the occupied slots.
+    /// </summary>
+    public ToolModel[] Tools
+    {
+        get { return _toolSlots.Where(slot => !slot.IsFree()).Select(slot => slot.GetTool()).ToArray(); }
+    }
+
+    /// <summary>
+    /// False when every seat is taken by others; a member already on board stays.
+    /// </summary>
+    public bool AddStaffMemberToVehicle(Staff staffMember)
+    {
+        if (!_staff.Contains(staffMember) && _staff.Count >= StaffAmount)
+        {
+            return false;
+        }
+
+        _staff.AddUnique(staffMember);
+        staffMember.AssociatedVehicle = this;
+        return true;
+    }
+
+    public void RemoveStaffMemberFromVehicle(Staff staffMember)
+    {
+        if (_staff.Remove(staffMember))
+        {
+            staffMember.AssociatedVehicle = null;
+        }
+    }
+}

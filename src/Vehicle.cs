@@ -11,8 +11,7 @@ public abstract class Vehicle : Unit
 {
     public enum Rarity
     {
-        Common,
-        Rare
+        Common
     }
 
     private List<Staff> _staff = new List<Staff>();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,8 +16,12 @@ public static class Program
         Host.LoadScene(SceneConfig.GetSceneName(SceneConfig.Scene.MainMenu));
         Host.Step(frames);
 
-        GameState state = MonoSingleton<GameStateControl>.Instance.CurrentState;
-        Console.WriteLine("Ran " + frames + " frames; game state: " + (state != null ? state.StateType.ToString() : "none"));
+        GameStateControl control = MonoSingleton<GameStateControl>.Instance;
+        Console.WriteLine("Ran " + frames + " frames. Game states: " + string.Join(", ", control.GetStates()
+            .Select(s => s.StateType + (s == control.CurrentState ? " (current)" : ""))));
+        Console.WriteLine("System objects: " + string.Join(", ", Fragment.Toolkit.GetChildren(Config.GetSystemObjectsParent().gameObject)
+            .Select(g => g.name)));
+        Console.WriteLine("Settings: quality level " + QualitySettings.GetQualityLevel() + ", master volume " + AudioListener.volume);
         return 0;
     }
 }

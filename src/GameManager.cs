@@ -1,8 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the running game's data; AppManager creates it under the system objects.
+/// Holds the running game's data; AppManager creates it under the system objects. A new game
+/// starts when it wakes; loading a save replaces the data.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
+    public PlayerData CurrentPlayerData { get; set; }
+
+    private void Awake()
+    {
+        CurrentPlayerData = PlayerData.CreateNewGame();
+    }
 }

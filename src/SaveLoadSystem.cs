@@ -1,3 +1,4 @@
+using System.Linq;
 using SaveGameSystem;
 
 /// <summary>
@@ -15,6 +16,7 @@ public class SaveLoadSystem
     {
         SaveSystem.UnregisterAllObjects();
         SaveSystem.RegisterObjectForSaving(AppManager.CurrentProgression);
+        SaveSystem.RegisterObjectForSaving(AppManager.Game.CurrentPlayerData);
         return SaveSystem.SaveGameToSlot(slot, description);
     }
 
@@ -41,7 +43,13 @@ public class SaveLoadSystem
     {
         try
         {
-            SaveSystem.RestoreGameFromSlot(AppManager.SaveSlotToLoad);
+            SaveGame save = SaveSystem.RestoreGameFromSlot(AppManager.SaveSlotToLoad);
+            PlayerData playerData = save != null ? save.GetObjects<PlayerData>().FirstOrDefault() : null;
+            if (playerData != null)
+            {
+                AppManager.Game.CurrentPlayerData = playerData;
+                playerData.RegisterStations();
+            }
         }
         finally
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Fragment;
 using Fragment.R2.GUI;
 using SaveGameSystem;
@@ -124,8 +125,13 @@ public class GameFlowTests : IDisposable
         _cleanUp.Add(() => SaveSystem.LoadStarted -= onLoad);
         _cleanUp.Add(() => SaveSystem.SaveStarted -= onSave);
 
+        PlayerData data = AppManager.Game.CurrentPlayerData;
+        Firefighter firefighter = data.PlayerStaff.OfType<Firefighter>().First();
+        firefighter.ApplyTalent(new USARTraining());
+        StaffStats stats = firefighter.Stats;
         Assert.True(AppManager.SaveLoadSystem.Save("mine", 2));
         Host.Step();
+        data.DismissStaff(firefighter);
         Assert.Equal("mine", SaveSystem.Manager.GetHeader(2).Description);
         Assert.Equal("Game saved", label.text);
         Host.Step(70);
@@ -139,12 +145,25 @@ public class GameFlowTests : IDisposable
         Assert.NotNull(StateObjectHolder.GetStateObject(GameState.Type.Map));
         Assert.Equal("Game loaded", label.text);
         Assert.True(label.enabled);
+        PlayerData restored = AppManager.Game.CurrentPlayerData;
+        Firefighter back = restored.PlayerStaff.OfType<Firefighter>().Single();
+        Assert.Equal(stats, back.Stats);
+        Assert.IsType<USARTraining>(back.Talents.Single());
+        Assert.Contains(back, Station.GetStationById(1).GetStaffAtThisStation());
+        Assert.Equal(data.PlayerVehicles.Length, restored.PlayerVehicles.Length);
 
         AppManager.SaveLoadSystem.Save("auto", SaveSlot.Autosave);
         saves = 0;
         AppManager.SaveLoadSystem.Load(SaveSlot.Autosave);
         Assert.Equal(0, saves);
         Assert.Equal(2, loadingSeen.Count);
+
+        string file = Path.Combine(Config.GetSaveGamePath(), "savegame2.save");
+        File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "(\"_stations\",\\s*\"Id\": )\\d+", "${1}999"));
+        Assert.ThrowsAny<Exception>(() => AppManager.SaveLoadSystem.Load(2));
+        Host.Step();
+        Assert.Equal("Loading failed", label.text);
+        Assert.False(AppManager.IsLoadingSave);
     }
 
     static T AddView<T>(out SaveListGUIView list, out UIButton accept) where T : PauseMenuSubView

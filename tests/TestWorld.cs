@@ -15,6 +15,8 @@ public static class TestWorld
     {
         Host.Echo = false;
         Host.Reset();
+        if (DataPath != null && Directory.Exists(DataPath))
+            Directory.Delete(DataPath, true);
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
         Host.PersistentDataPath = DataPath;
         // Every GameState ever built stays in a static list; a new process would start without them.

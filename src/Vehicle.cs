@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Fragment.R2;
 using Fragment.R2.PlayerProgression;
+using UnityEngine;
 
 /// <summary>
 /// A vehicle of the player's, built from a VehicleTemplate: its driver, the staff on board (up to
@@ -14,6 +15,8 @@ public abstract class Vehicle : Unit
         Common
     }
 
+    private const string PortraitMaskPath = "GUI/VehiclePortraitMask";
+
     private List<Staff> _staff = new List<Staff>();
     private ToolSlot[] _toolSlots;
 
@@ -21,6 +24,7 @@ public abstract class Vehicle : Unit
     {
         VehicleType = template.VehicleType;
         StaffAmount = template.StaffAmount;
+        GUIPicture = template.GUIPicture;
         Driver = new Engineer();
 
         _toolSlots = new ToolSlot[template.ToolAmount];
@@ -33,6 +37,8 @@ public abstract class Vehicle : Unit
     public VehicleTemplate.Type VehicleType { get; private set; }
 
     public int StaffAmount { get; private set; }
+
+    public string GUIPicture { get; private set; }
 
     public Engineer Driver { get; private set; }
 
@@ -75,5 +81,18 @@ public abstract class Vehicle : Unit
         {
             staffMember.AssociatedVehicle = null;
         }
+    }
+
+    public string GetPortraitSpriteName(GUIHelper.PortraitSize size)
+    {
+        return GUIPicture + "_" + size.ToString().ToLowerInvariant();
+    }
+
+    /// <summary>
+    /// The mask that the vehicle's colour tints over the portrait.
+    /// </summary>
+    public Texture GetPortraitMaskTexture(GUIHelper.PortraitSize size)
+    {
+        return Resources.Load(PortraitMaskPath + size, typeof(Texture)) as Texture;
     }
 }

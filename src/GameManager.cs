@@ -8,6 +8,11 @@ public class GameManager : MonoBehaviour
 {
     public PlayerData CurrentPlayerData { get; set; }
 
+    /// <summary>
+    /// The mission being played or last played; null before the first one.
+    /// </summary>
+    public Mission CurrentMission { get; set; }
+
     private void Awake()
     {
         CurrentPlayerData = PlayerData.CreateNewGame();

@@ -1,0 +1,21 @@
+using System;
+
+/// <summary>
+/// What a mission is: its kind, name, what it asks of the player and its music.
+/// </summary>
+[Serializable]
+public class MissionData
+{
+    public enum MissionType
+    {
+        Tutorial,
+        StoryMission,
+        Random
+    }
+
+    public MissionType Type;
+    public string Name = string.Empty;
+    public bool FireRequirement;
+    public bool MedicalRequirement;
+    public MusicTrackName MusicTrackName;
+}

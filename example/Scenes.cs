@@ -9,7 +9,13 @@ public static class Scenes
     public static void Register()
     {
         Host.RegisterScene(SceneConfig.GetSceneName(SceneConfig.Scene.MainMenu), () =>
-            new GameObject("MainMenu").AddComponent<MainMenuStateObjectHolder>());
+        {
+            new GameObject("MainMenu").AddComponent<MainMenuStateObjectHolder>();
+
+            // The audio object stays across scenes, as the audio library's object does.
+            if (Object.FindObjectOfType(typeof(MusicController)) == null)
+                Object.DontDestroyOnLoad(new GameObject("Music").AddComponent<MusicController>());
+        });
 
         Host.RegisterScene(SceneConfig.GetSceneName(SceneConfig.Scene.Loading), () =>
             new GameObject("Loading").AddComponent<LevelLoader>());

@@ -27,4 +27,13 @@ public static class TransformSearchExtensions
 
 		return null;
 	}
+
+	/// <summary>
+	/// The component of the given type on the descendant found by FindByName, or null.
+	/// </summary>
+	public static T FindComponent<T>(this Transform parent, string name, bool recursive, bool includeInactive) where T : Component
+	{
+		Transform found = parent.FindByName(name, recursive, includeInactive);
+		return found != null ? found.GetComponent<T>() : null;
+	}
 }

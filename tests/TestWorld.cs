@@ -13,16 +13,11 @@ public static class TestWorld
 
     public static void Reset()
     {
-        Host.Echo = false;
-        Host.Reset();
         if (DataPath != null && Directory.Exists(DataPath))
             Directory.Delete(DataPath, true);
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
         Host.PersistentDataPath = DataPath;
-        // Every GameState ever built stays in a static list; a new process would start without them.
-        ((IList)typeof(GameState).GetField("_allGameStates", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-        typeof(AppManager).GetField("_detectQuit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Scenes.Register();
+        NewProcess();
     }
 
     /// <summary>The example's start: the main menu, one frame run.</summary>
@@ -31,5 +26,23 @@ public static class TestWorld
         Reset();
         Host.LoadScene("MainMenu");
         Host.Step();
+    }
+
+    /// <summary>The start again, as a new run of the program on the same machine: saved data stays.</summary>
+    public static void Restart()
+    {
+        NewProcess();
+        Host.LoadScene("MainMenu");
+        Host.Step();
+    }
+
+    static void NewProcess()
+    {
+        Host.Echo = false;
+        Host.Reset();
+        // Every GameState ever built stays in a static list; a new process would start without them.
+        ((IList)typeof(GameState).GetField("_allGameStates", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        typeof(AppManager).GetField("_detectQuit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Scenes.Register();
     }
 }

@@ -16,6 +16,21 @@ public static class MasterAudio
     public static bool MixerMuted { get; set; }
     public static bool PlaylistsMuted { get; set; }
     public static float PlaylistMasterVolume { get; set; } = 1f;
+    public static float MasterVolumeLevel { get; set; } = 1f;
+
+    /// <summary>Not the library's API: the clip last triggered and the volume the playlist fades to.</summary>
+    public static string PlaylistClip { get; private set; }
+    public static float PlaylistVolume { get; private set; } = 1f;
+
+    public static void TriggerPlaylistClip(string clipName)
+    {
+        PlaylistClip = clipName;
+    }
+
+    public static void FadePlaylistToVolume(float targetVolume, float fadeTime)
+    {
+        PlaylistVolume = targetVolume;
+    }
 
     public static GroupBus GrabBusByName(string busName)
     {

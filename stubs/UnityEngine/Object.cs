@@ -182,6 +182,9 @@ namespace UnityEngine
 
         internal Component AddComponentQuietly(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(required.m_Type0) == null)
+                    Engine.Added(AddComponentQuietly(required.m_Type0));
             var component = (Component)Activator.CreateInstance(type, true);
             Attach(component);
             return component;

@@ -22,6 +22,45 @@ namespace UnityEngine
     {
     }
 
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public RangeAttribute(float min, float max)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ContextMenu : Attribute
+    {
+        public ContextMenu(string name)
+        {
+        }
+    }
+
+    /// <summary>AddComponent adds the required components first when the object lacks them.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public readonly Type m_Type0;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            m_Type0 = requiredComponent;
+        }
+    }
+
+    public static class StaticBatchingUtility
+    {
+        /// <summary>Not Unity API: the roots combined so far, for the host to see.</summary>
+        public static readonly List<GameObject> Combined = new List<GameObject>();
+
+        public static void Combine(GameObject staticBatchingRoot)
+        {
+            Combined.Add(staticBatchingRoot);
+        }
+    }
+
     public class Material : Object
     {
         public Material() { }
@@ -99,12 +138,35 @@ namespace UnityEngine
     public class GUITexture : Behaviour
     {
         public Texture texture { get; set; }
+        public Rect pixelInset { get; set; }
+    }
+
+    public class AudioClip : Object
+    {
     }
 
     public class AudioSource : Behaviour
     {
         public float volume { get; set; } = 1f;
         public bool mute { get; set; }
+        public AudioClip clip { get; set; }
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+    }
+
+    public class MovieTexture : Texture
+    {
+        public AudioClip audioClip { get; set; }
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
     }
 
     /// <summary>A request that completes at once; a texture from it is a blank placeholder.</summary>

@@ -1,3 +1,4 @@
+using Fragment.R2.DispatchSystem;
 using UnityEngine;
 
 /// <summary>
@@ -13,8 +14,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public Mission CurrentMission { get; set; }
 
+    public DispatchManager Dispatch { get; private set; }
+
     private void Awake()
     {
         CurrentPlayerData = PlayerData.CreateNewGame();
+        Dispatch = new DispatchManager();
     }
 }

@@ -13,6 +13,7 @@ public class MissionData
         Random
     }
 
+    public int Id;
     public MissionType Type;
     public string Name = string.Empty;
     public bool FireRequirement;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Fragment.R2.DispatchSystem;
 using SaveGameSystem;
 
 /// <summary>
@@ -17,6 +18,7 @@ public class SaveLoadSystem
         SaveSystem.UnregisterAllObjects();
         SaveSystem.RegisterObjectForSaving(AppManager.CurrentProgression);
         SaveSystem.RegisterObjectForSaving(AppManager.Game.CurrentPlayerData);
+        SaveSystem.RegisterObjectForSaving(AppManager.Game.Dispatch);
         return SaveSystem.SaveGameToSlot(slot, description);
     }
 
@@ -49,6 +51,12 @@ public class SaveLoadSystem
             {
                 AppManager.Game.CurrentPlayerData = playerData;
                 playerData.RegisterStations();
+            }
+
+            DispatchManager dispatch = save != null ? save.GetObjects<DispatchManager>().FirstOrDefault() : null;
+            if (dispatch != null)
+            {
+                AppManager.Game.Dispatch.Restore(dispatch);
             }
         }
         finally

@@ -17,12 +17,16 @@ public abstract class Vehicle : Unit
 
     private const string PortraitMaskPath = "GUI/VehiclePortraitMask";
 
+    private static int _vehiclesMade;
+
     private List<Staff> _staff = new List<Staff>();
     private ToolSlot[] _toolSlots;
 
     protected Vehicle(VehicleTemplate template)
     {
         VehicleType = template.VehicleType;
+        NameKey = template.LocalizationKey;
+        Callsign = new string(VehicleType.ToString().Where(char.IsUpper).ToArray()) + "-" + ++_vehiclesMade;
         StaffAmount = template.StaffAmount;
         GUIPicture = template.GUIPicture;
         Driver = new Engineer();
@@ -35,6 +39,18 @@ public abstract class Vehicle : Unit
     }
 
     public VehicleTemplate.Type VehicleType { get; private set; }
+
+    public string NameKey { get; private set; }
+
+    public string Name
+    {
+        get { return LocalizationHelper.Get(NameKey, LocalizationHelper.Sheet.Vehicle); }
+    }
+
+    /// <summary>
+    /// The initials of the vehicle type and the vehicle's number, such as FE-1 for a fire engine.
+    /// </summary>
+    public string Callsign { get; private set; }
 
     public int StaffAmount { get; private set; }
 

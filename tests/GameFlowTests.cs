@@ -11,23 +11,11 @@ using Xunit;
 
 public class GameFlowTests : IDisposable
 {
-    /// <summary>Stands for the map scene until the map's own holder is in the build.</summary>
-    class TestMapHolder : StateObjectHolder
-    {
-        public override GameState.Type CurrentGameState { get { return GameState.Type.Map; } }
-        protected override void InitObjectHolder() { }
-        protected override void AfterInitActions() { }
-        protected override void AddUnits() { }
-        protected override IMediator CreateMediator(IModel model) { return null; }
-        public override IMediator GetMediator(IModel model) { return null; }
-    }
-
     readonly List<Action> _cleanUp = new List<Action>();
 
     public GameFlowTests()
     {
         TestWorld.Start();
-        Host.RegisterScene("Map", () => new GameObject("Map").AddComponent<TestMapHolder>());
     }
 
     public void Dispose()

@@ -32,4 +32,12 @@ public static class MasterAudio
     {
         GrabBusByName(busName).volume = newVolume;
     }
+
+    /// <summary>Not the library's API: the sound group last played.</summary>
+    public static string LastSoundPlayed { get; private set; }
+
+    public static void PlaySound(string soundGroupName)
+    {
+        LastSoundPlayed = soundGroupName;
+    }
 }

@@ -22,6 +22,14 @@ namespace UnityEngine
     {
     }
 
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ContextMenu : Attribute
+    {
+        public ContextMenu(string itemName)
+        {
+        }
+    }
+
     public class Material : Object
     {
         public Material() { }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (4.x API), not the engine itself: plain placeholders for rendering,
-// textures, sound, cameras and physics that keep the values given. Raycasts test the bounds of
+// textures, sound, cameras, gizmos and physics that keep the values given. Raycasts test the bounds of
 // enabled colliders; a camera casts rays through a simple perspective.
 using System;
 using System.Collections.Generic;
@@ -144,6 +144,15 @@ namespace UnityEngine
             float along = Vector3.Dot(ray.direction, transform.forward);
             return ray.GetPoint(along > 1e-6f ? position.z / along : position.z);
         }
+    }
+
+    /// <summary>Nothing is drawn here; the colour is kept.</summary>
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
     public struct RaycastHit

@@ -13,6 +13,11 @@ namespace Fragment.Pathfinding {
 		/// </summary>
 		private static AreaSystem _areaSystem;
 
+		static Area() {
+			// Each mission makes its own AreaSystem; without this the first one stayed cached.
+			AreaSystem.AreaSystemCreated += areaSystem => _areaSystem = areaSystem;
+		}
+
 		public Bounds AreaBounds;
 
 		/// <summary>

@@ -1,0 +1,30 @@
+using Fragment.Pathfinding;
+using UnityEngine;
+
+namespace Fragment
+{
+    /// <summary>
+    /// A view in the mission's world. Its movement is that of the mover on its GameObject; without
+    /// one it stands still.
+    /// </summary>
+    public class InWorldObjectView : MonoBehaviour
+    {
+        public bool IsMoving
+        {
+            get
+            {
+                var mover = GetComponent<AstarUnitMover>();
+                return mover != null && mover.IsMoving;
+            }
+        }
+
+        public float Speed
+        {
+            get
+            {
+                var mover = GetComponent<AstarUnitMover>();
+                return mover != null ? mover.CurrentSpeed : 0f;
+            }
+        }
+    }
+}

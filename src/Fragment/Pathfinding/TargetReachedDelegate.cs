@@ -1,0 +1,4 @@
+namespace Fragment.Pathfinding
+{
+    public delegate void TargetReachedDelegate();
+}

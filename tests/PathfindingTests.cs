@@ -34,7 +34,7 @@ public class PathfindingTests
         public int TraversableTags { get { return AstarPathFinder.DefaultPassableTags | 1 << ReservedNodeTag; } }
     }
 
-    class Unit : IMediator
+    class Mediator : IMediator
     {
         public Vector3 Position { get { return Vector3.zero; } }
         public void ShowView() { }
@@ -42,7 +42,7 @@ public class PathfindingTests
         public void Discard() { }
     }
 
-    class Door : IAreaConnection
+    class Connection : IAreaConnection
     {
         public IArea A, B;
         public bool Open;
@@ -136,7 +136,7 @@ public class PathfindingTests
     {
         var messages = new List<UnitSpeedChangedMessage>();
         var subscription = AppManager.EventAggregator.Subscribe<UnitSpeedChangedMessage>(messages.Add);
-        var unit = new Unit();
+        var unit = new Mediator();
         var staff = new GameObject("Firefighter");
         staff.transform.position = new Vector3(-6, 0, -6);
         var mover = staff.AddComponent<AstarStaffMover>();
@@ -206,8 +206,8 @@ public class PathfindingTests
         kitchen.AreaBounds = new Bounds(new Vector3(5, 0, 0), new Vector3(6, 4, 6));
         yard.AreaBounds = new Bounds(new Vector3(20, 0, 0), new Vector3(4, 4, 4));
         Host.Step();
-        system.AddConnection(new Door { A = hall, B = kitchen, Open = true });
-        system.AddConnection(new Door { A = kitchen, B = yard });
+        system.AddConnection(new Connection { A = hall, B = kitchen, Open = true });
+        system.AddConnection(new Connection { A = kitchen, B = yard });
 
         Assert.Equal(new IArea[] { hall, kitchen, yard }, system.GetAreas());
         Assert.Same(kitchen, Area.GetAreaAtPoint(new Vector3(4, 0, 0)));

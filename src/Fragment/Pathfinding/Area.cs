@@ -14,7 +14,7 @@ namespace Fragment.Pathfinding {
 		private static AreaSystem _areaSystem;
 
 		static Area() {
-			// Each mission makes its own AreaSystem; without this the first one stayed cached.
+			// Each mission makes its own AreaSystem, which replaces the one cached.
 			AreaSystem.AreaSystemCreated += areaSystem => _areaSystem = areaSystem;
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for the MasterAudio library (an outside audio library; no audio device here): a plain
 // replacement that keeps the volumes and mutes it is given. A bus is made when first asked for.
 using System.Collections.Generic;
+using UnityEngine;
 
 public class GroupBus
 {
@@ -54,5 +55,40 @@ public static class MasterAudio
     public static void PlaySound(string soundGroupName)
     {
         LastSoundPlayed = soundGroupName;
+    }
+
+    /// <summary>Not the library's API: the variations playing now, in the order they started.</summary>
+    public static readonly List<SoundGroupVariation> PlayingVariations = new List<SoundGroupVariation>();
+
+    /// <summary>Always finds a free variation.</summary>
+    public static PlaySoundResult PlaySound3DAtTransform(string soundGroupName, Transform source, float volume)
+    {
+        LastSoundPlayed = soundGroupName;
+        var variation = new SoundGroupVariation { soundGroupName = soundGroupName, transform = source, volume = volume };
+        PlayingVariations.Add(variation);
+        return new PlaySoundResult { ActingVariation = variation };
+    }
+}
+
+public class PlaySoundResult
+{
+    public SoundGroupVariation ActingVariation;
+}
+
+public class SoundGroupVariation
+{
+    public string soundGroupName;
+    public Transform transform;
+    public float volume;
+
+    public void AdjustVolume(float newVolume)
+    {
+        volume = newVolume;
+    }
+
+    /// <summary>The flag changes nothing here.</summary>
+    public void Stop(bool flag)
+    {
+        MasterAudio.PlayingVariations.Remove(this);
     }
 }

@@ -122,6 +122,11 @@ namespace UnityEngine
             found.CopyTo(result);
             return result;
         }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return (T[])FindObjectsOfType(typeof(T));
+        }
     }
 
     public sealed class GameObject : Object

@@ -158,6 +158,20 @@ namespace UnityEngine
         }
     }
 
+    public class ParticleSystem : Component
+    {
+        public float playbackSpeed { get; set; } = 1f;
+        public float startSize { get; set; } = 1f;
+        public float startSpeed { get; set; } = 5f;
+        public float emissionRate { get; set; } = 10f;
+        public Color startColor { get; set; } = Color.white;
+        public bool enableEmission { get; set; } = true;
+
+        public void Play()
+        {
+        }
+    }
+
     public class MovieTexture : Texture
     {
         public AudioClip audioClip { get; set; }

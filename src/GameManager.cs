@@ -7,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class GameManager : MonoBehaviour
 {
+    /// <summary>
+    /// Raised with each member hired.
+    /// </summary>
+    public static event System.Action<Staff> StaffHired;
+
     public PlayerData CurrentPlayerData { get; set; }
 
     /// <summary>
@@ -20,5 +25,32 @@ public class GameManager : MonoBehaviour
     {
         CurrentPlayerData = PlayerData.CreateNewGame();
         Dispatch = new DispatchManager();
+    }
+
+    /// <summary>
+    /// Takes the member into the player's crew at the station; false (and no StaffHired) when the
+    /// station has no free staff slot.
+    /// </summary>
+    public bool HireStaff(Staff staffMember, Station station)
+    {
+        if (!CurrentPlayerData.AddStaff(staffMember, station))
+        {
+            return false;
+        }
+
+        if (StaffHired != null)
+        {
+            StaffHired(staffMember);
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// The member leaves the player's crew, its vehicle and its station.
+    /// </summary>
+    public void DismissStaff(Staff staffMember)
+    {
+        CurrentPlayerData.DismissStaff(staffMember);
     }
 }

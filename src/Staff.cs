@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Fragment.R2.PlayerProgression;
 
 /// <summary>
@@ -17,6 +19,11 @@ public abstract class Staff : Unit
         Chief
     }
 
+    /// <summary>
+    /// Every member made, the dead and dismissed included, for the views that remember them.
+    /// </summary>
+    private static readonly List<Staff> _allStaff = new List<Staff>();
+
     private StaffStats _stats;
     private List<Talent> _talents = new List<Talent>();
     private List<UnitCommand> _skills = new List<UnitCommand>();
@@ -32,6 +39,15 @@ public abstract class Staff : Unit
         GUIPicture = template.GUIPicture;
         _stats = stats;
         Health = MaxHealth;
+        _allStaff.Add(this);
+    }
+
+    /// <summary>
+    /// Up to max of the members ever made that match, in the order they were made.
+    /// </summary>
+    public static Staff[] GetStaff(Func<Staff, bool> predicate, int max)
+    {
+        return _allStaff.Where(predicate).Take(max).ToArray();
     }
 
     public string NameKey { get; private set; }
@@ -41,11 +57,21 @@ public abstract class Staff : Unit
         get { return LocalizationHelper.Get(NameKey); }
     }
 
+    public string NickName { get; set; }
+
     public StaffTemplate.Type Type { get; private set; }
 
     public Rank StaffRank { get; set; }
 
     public string GUIPicture { get; private set; }
+
+    /// <summary>
+    /// The rank's sprite, named after the rank.
+    /// </summary>
+    public string RankGUIPicture
+    {
+        get { return "rank_" + StaffRank.ToString().ToLowerInvariant(); }
+    }
 
     public StaffStats Stats
     {
@@ -72,6 +98,10 @@ public abstract class Staff : Unit
 
     public Vehicle AssociatedVehicle { get; set; }
 
+    public int CompletedMissions { get; set; }
+
+    public int SavedVictims { get; set; }
+
     public Talent[] Talents
     {
         get { return _talents.ToArray(); }
@@ -83,6 +113,19 @@ public abstract class Staff : Unit
     public UnitCommand[] Skills
     {
         get { return _skills.ToArray(); }
+    }
+
+    public string GetPortraitSpriteName(GUIHelper.PortraitSize size)
+    {
+        return GUIPicture + "_" + size.ToString().ToLowerInvariant();
+    }
+
+    /// <summary>
+    /// The name, followed by the nickname in quotes when there is one.
+    /// </summary>
+    public string GetDisplayName()
+    {
+        return string.IsNullOrEmpty(NickName) ? Name : Name + " \"" + NickName + "\"";
     }
 
     /// <summary>

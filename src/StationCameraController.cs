@@ -62,7 +62,7 @@ public class StationCameraController : MonoBehaviour
 
     private void UnitSelectionChangedMessage(UnitSelectionChangedMessage message)
     {
-        if (message.SelectedUnit == null || message.SelectedUnit.CurrentStatus != Unit.UnitStatus.Active)
+        if (message.SelectedUnit == null || message.SelectedUnit.CurrentStatus != Unit.Status.AtStation)
             return;
         var mediator = StateObjectHolder.GetActiveStateObjectHolder().GetMediator(message.SelectedUnit) as StationUnitMediator;
         if (mediator != null)

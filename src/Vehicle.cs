@@ -30,6 +30,7 @@ public abstract class Vehicle : Unit
         StaffAmount = template.StaffAmount;
         GUIPicture = template.GUIPicture;
         Driver = new Engineer();
+        VehicleColor = VehicleColorContainer.Instance.VehicleColors[0];
 
         _toolSlots = new ToolSlot[template.ToolAmount];
         for (int i = 0; i < _toolSlots.Length; i++)
@@ -57,6 +58,11 @@ public abstract class Vehicle : Unit
     public string GUIPicture { get; private set; }
 
     public Engineer Driver { get; private set; }
+
+    /// <summary>
+    /// The paint; a new vehicle has the first colour of VehicleColorContainer.
+    /// </summary>
+    public VehicleColor VehicleColor { get; set; }
 
     public Staff[] AssociatedStaff
     {

@@ -57,6 +57,11 @@ public static class MasterAudio
         LastSoundPlayed = soundGroupName;
     }
 
+    public static void PlaySound3DAtVector3AndForget(string soundGroupName, Vector3 sourcePosition)
+    {
+        LastSoundPlayed = soundGroupName;
+    }
+
     /// <summary>Not the library's API: the variations playing now, in the order they started.</summary>
     public static readonly List<SoundGroupVariation> PlayingVariations = new List<SoundGroupVariation>();
 

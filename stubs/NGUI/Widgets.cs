@@ -9,6 +9,8 @@ public class UILabel : MonoBehaviour
 {
     public string text = "";
     public Color color = Color.white;
+    public int width = 100;
+    public int maxLineCount;
 }
 
 public class UISprite : MonoBehaviour

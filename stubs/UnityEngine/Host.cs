@@ -1,5 +1,6 @@
 // Not Unity API: the host's side of the engine stand-in. A host (the example, a test) registers a
-// builder per scene name, loads the first scene, steps frames, sets input and clicks OnGUI buttons.
+// builder per scene name, loads the first scene, steps frames, sets input and clicks OnGUI buttons
+// (and reads the texts OnGUI drew).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +45,7 @@ namespace UnityEngine
             {
                 Time.deltaTime = deltaTime;
                 Time.time += deltaTime;
+                GUILayout.Shown.Clear();
                 Engine.RunFrame();
                 Engine.RunDestroyQueue();
                 while (PendingLevels.Count > 0)
@@ -54,7 +56,17 @@ namespace UnityEngine
                 }
                 Input.Down.Clear();
                 Input.Up.Clear();
+                GUILayout.Clicked.Clear();
             }
+        }
+
+        /// <summary>The texts of the OnGUI labels and buttons drawn in the last frame.</summary>
+        public static IList<string> GUIShown { get { return GUILayout.Shown.AsReadOnly(); } }
+
+        /// <summary>Clicks the OnGUI button of that text in the next frame.</summary>
+        public static void ClickButton(string text)
+        {
+            GUILayout.Clicked.Add(text);
         }
 
         /// <summary>Presses or releases a key (the mouse buttons are KeyCode.Mouse0..2) for the next frame.</summary>
@@ -86,6 +98,8 @@ namespace UnityEngine
             Input.Held.Clear();
             Input.Down.Clear();
             Input.Up.Clear();
+            GUILayout.Shown.Clear();
+            GUILayout.Clicked.Clear();
             Time.time = 0;
             Time.deltaTime = 0;
             Application.loadedLevelName = null;

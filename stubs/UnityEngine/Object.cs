@@ -114,6 +114,11 @@ namespace UnityEngine
             return Engine.FindObjects(type).FirstOrDefault();
         }
 
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
         /// <summary>Only objects in active GameObjects; the array has the element type asked for.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (4.x API), not the engine itself: plain placeholders for rendering,
-// textures, sound, cameras, gizmos and physics that keep the values given. Raycasts test the bounds of
+// textures, sound, cameras, gizmos, animators and physics that keep the values given. Raycasts test the bounds of
 // enabled colliders; a camera casts rays through a simple perspective.
 using System;
 using System.Collections.Generic;
@@ -271,5 +271,18 @@ namespace UnityEngine
         {
             return Array.IndexOf(Names, layerName);
         }
+    }
+
+    /// <summary>Plays nothing; keeps the parameters set. A trigger stays set, as a bool.</summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+
+        public void SetBool(string name, bool value) { _bools[name] = value; }
+        public bool GetBool(string name) { bool value; return _bools.TryGetValue(name, out value) && value; }
+        public void SetTrigger(string name) { _bools[name] = true; }
+        public void SetFloat(string name, float value) { _floats[name] = value; }
+        public float GetFloat(string name) { float value; return _floats.TryGetValue(name, out value) ? value : 0f; }
     }
 }

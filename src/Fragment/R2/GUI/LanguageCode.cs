@@ -1,0 +1,7 @@
+/// <summary>
+/// The languages the texts are written in.
+/// </summary>
+public enum LanguageCode
+{
+    English
+}

@@ -1,0 +1,7 @@
+public class StationAmbulanceMediator : StationVehicleMediator
+{
+    public StationAmbulanceMediator(Ambulance model)
+        : base(model)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public class StationEngineerMediator : StationStaffMediator
+{
+    public StationEngineerMediator(Engineer model)
+        : base(model)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public class StationFireEngineMediator : StationVehicleMediator
+{
+    public StationFireEngineMediator(FireEngine model)
+        : base(model)
+    {
+    }
+}

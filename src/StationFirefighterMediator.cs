@@ -1,0 +1,7 @@
+public class StationFirefighterMediator : StationStaffMediator
+{
+    public StationFirefighterMediator(Firefighter model)
+        : base(model)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public class StationFoamTenderMediator : StationVehicleMediator
+{
+    public StationFoamTenderMediator(FoamTender model)
+        : base(model)
+    {
+    }
+}

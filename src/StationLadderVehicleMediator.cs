@@ -1,0 +1,7 @@
+public class StationLadderVehicleMediator : StationVehicleMediator
+{
+    public StationLadderVehicleMediator(LadderVehicle model)
+        : base(model)
+    {
+    }
+}

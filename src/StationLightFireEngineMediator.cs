@@ -1,0 +1,7 @@
+public class StationLightFireEngineMediator : StationVehicleMediator
+{
+    public StationLightFireEngineMediator(LightFireEngine model)
+        : base(model)
+    {
+    }
+}

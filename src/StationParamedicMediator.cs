@@ -1,0 +1,7 @@
+public class StationParamedicMediator : StationStaffMediator
+{
+    public StationParamedicMediator(Paramedic model)
+        : base(model)
+    {
+    }
+}

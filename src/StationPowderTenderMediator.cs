@@ -1,0 +1,7 @@
+public class StationPowderTenderMediator : StationVehicleMediator
+{
+    public StationPowderTenderMediator(PowderTender model)
+        : base(model)
+    {
+    }
+}

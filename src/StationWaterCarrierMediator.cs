@@ -1,0 +1,7 @@
+public class StationWaterCarrierMediator : StationVehicleMediator
+{
+    public StationWaterCarrierMediator(WaterCarrier model)
+        : base(model)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public class StationWaterTenderMediator : StationVehicleMediator
+{
+    public StationWaterTenderMediator(WaterTender model)
+        : base(model)
+    {
+    }
+}

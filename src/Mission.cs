@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Fragment.R2;
+using SaveGameSystem;
 
 /// <summary>
 /// One mission being played out, made from its data: the vehicles sent to it attend it.
@@ -7,6 +9,13 @@ using System.Collections.Generic;
 public class Mission : IDisposable
 {
     private readonly List<Vehicle> _attendingVehicles = new List<Vehicle>();
+
+    /// <summary>
+    /// Holds the mediators of the mission's scene, so it is not saved; a loaded mission starts
+    /// with none laid.
+    /// </summary>
+    [ExcludeFromSave]
+    private ExtinguishingSystem _extinguishingSystem;
 
     public Mission(MissionData data)
     {
@@ -19,6 +28,14 @@ public class Mission : IDisposable
     /// Set once the mission has been played to its end.
     /// </summary>
     public bool MissionEnded { get; set; }
+
+    /// <summary>
+    /// The hoses laid in the mission.
+    /// </summary>
+    public ExtinguishingSystem ExtinguishingSystem
+    {
+        get { return _extinguishingSystem ?? (_extinguishingSystem = new ExtinguishingSystem()); }
+    }
 
     public Vehicle[] GetAttendingVehicles()
     {

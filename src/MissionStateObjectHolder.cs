@@ -70,6 +70,7 @@ public class MissionStateObjectHolder : StateObjectHolder {
     private ISubscription<VehicleCreatedMessage> _vehicleCreatedSubscription;
     private ISubscription<VehicleDestroyedMessage> _vehicleDestroyedSubscription;
     private ISubscription<VehicleEnteredMissionMessage> _vehicleEnteredSubscription;
+    private ISubscription<ToolCreatedMessage> _toolCreatedSubscription;
 
     private bool _unitsAdded = false;
     //------- MEDIATORS, VIEWS -------
@@ -100,6 +101,7 @@ public class MissionStateObjectHolder : StateObjectHolder {
         _vehicleCreatedSubscription = AppManager.EventAggregator.Subscribe<VehicleCreatedMessage>(HandleVehicleCreatedMessage);
         _vehicleDestroyedSubscription = AppManager.EventAggregator.Subscribe<VehicleDestroyedMessage>(HandleVehicleDestroyedMessage);
         _vehicleEnteredSubscription = AppManager.EventAggregator.Subscribe<VehicleEnteredMissionMessage>(HandleVehicleEnteredMessage);
+        _toolCreatedSubscription = AppManager.EventAggregator.Subscribe<ToolCreatedMessage>(HandleToolCreatedMessage);
     }
 
     protected override void UnregisterEventListeners() {
@@ -108,6 +110,7 @@ public class MissionStateObjectHolder : StateObjectHolder {
         AppManager.EventAggregator.UnSubscribe(_vehicleCreatedSubscription);
         AppManager.EventAggregator.UnSubscribe(_vehicleDestroyedSubscription);
         AppManager.EventAggregator.UnSubscribe(_vehicleEnteredSubscription);
+        AppManager.EventAggregator.UnSubscribe(_toolCreatedSubscription);
     }
 
     protected override void InitObjectHolder() {

@@ -29,7 +29,9 @@ public abstract class Vehicle : Unit
         Callsign = new string(VehicleType.ToString().Where(char.IsUpper).ToArray()) + "-" + ++_vehiclesMade;
         StaffAmount = template.StaffAmount;
         GUIPicture = template.GUIPicture;
+        Speed = template.Speed;
         Driver = new Engineer();
+        AssociatedPump = new PumpModel(template.WaterCapacity);
 
         _toolSlots = new ToolSlot[template.ToolAmount];
         for (int i = 0; i < _toolSlots.Length; i++)
@@ -56,7 +58,16 @@ public abstract class Vehicle : Unit
 
     public string GUIPicture { get; private set; }
 
+    public float Speed { get; private set; }
+
+    public VehicleColor VehicleColor { get; set; }
+
     public Engineer Driver { get; private set; }
+
+    /// <summary>
+    /// The vehicle's own pump, holding its water.
+    /// </summary>
+    public PumpModel AssociatedPump { get; private set; }
 
     public Staff[] AssociatedStaff
     {
@@ -74,6 +85,14 @@ public abstract class Vehicle : Unit
     public ToolModel[] Tools
     {
         get { return _toolSlots.Where(slot => !slot.IsFree()).Select(slot => slot.GetTool()).ToArray(); }
+    }
+
+    /// <summary>
+    /// The tools in the occupied slots and the vehicle's pump.
+    /// </summary>
+    public ToolModel[] AssociatedTools
+    {
+        get { return Tools.Concat(new ToolModel[] { AssociatedPump }).ToArray(); }
     }
 
     /// <summary>

@@ -63,5 +63,14 @@ namespace Fragment
 		{
 			return comp.GetComponent(typeof(TInterface)) as TInterface;
 		}
+
+		/// <summary>
+		/// The component on the object, added first when the object has none.
+		/// </summary>
+		public static TComp GetOrAddComponent<TComp>(this GameObject go) where TComp : Component
+		{
+			TComp component = go.GetComponent<TComp>();
+			return component != null ? component : go.AddComponent<TComp>();
+		}
 	}
 }

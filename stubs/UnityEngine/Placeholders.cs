@@ -30,6 +30,14 @@ namespace UnityEngine
         }
     }
 
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : PropertyAttribute
+    {
+        public TooltipAttribute(string tooltip)
+        {
+        }
+    }
+
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ContextMenu : Attribute
     {
@@ -63,16 +71,34 @@ namespace UnityEngine
 
     public class Material : Object
     {
+        readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
+
         public Material() { }
 
         public Material(Material source)
         {
             mainTexture = source.mainTexture;
             color = source.color;
+            foreach (KeyValuePair<string, Color> pair in source._colors)
+                _colors[pair.Key] = pair.Value;
         }
 
         public Texture mainTexture { get; set; }
         public Color color { get; set; } = Color.white;
+
+        public void SetColor(string propertyName, Color value) { _colors[propertyName] = value; }
+
+        public Color GetColor(string propertyName)
+        {
+            Color value;
+            return _colors.TryGetValue(propertyName, out value) ? value : default(Color);
+        }
+    }
+
+    /// <summary>Nothing is drawn here; the text is kept.</summary>
+    public class TextMesh : Component
+    {
+        public string text { get; set; }
     }
 
     public class Texture : Object

@@ -18,12 +18,15 @@ namespace Fragment
             }
         }
 
+        /// <summary>
+        /// The top speed of its mover.
+        /// </summary>
         public float Speed
         {
             get
             {
                 var mover = GetComponent<AstarUnitMover>();
-                return mover != null ? mover.CurrentSpeed : 0f;
+                return mover != null ? mover.Speed : 0f;
             }
         }
     }

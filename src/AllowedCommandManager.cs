@@ -1,0 +1,9 @@
+/// <summary>
+/// Which commands the mission allows its units.
+/// </summary>
+public class AllowedCommandManager : IManager
+{
+    public void CleanUp()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class AmbulanceMediator : VehicleMediator
+{
+    public AmbulanceMediator(Ambulance vehicle) : base(vehicle)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class CivilianMediator : UnitMediator
+{
+    public CivilianMediator(Civilian civilian) : base(civilian)
+    {
+    }
+}

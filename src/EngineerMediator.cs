@@ -1,0 +1,6 @@
+public class EngineerMediator : StaffMediator
+{
+    public EngineerMediator(Engineer staff) : base(staff)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class FireEngineMediator : VehicleMediator
+{
+    public FireEngineMediator(FireEngine vehicle) : base(vehicle)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class FirefighterMediator : StaffMediator
+{
+    public FirefighterMediator(Firefighter staff) : base(staff)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class FoamTenderMediator : VehicleMediator
+{
+    public FoamTenderMediator(FoamTender vehicle) : base(vehicle)
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Fragment.R2
+{
+    public enum CursorType
+    {
+        Extinguish,
+        ExtinguishIllegal,
+        ContextExtinguish,
+        ContextExtinguishIllegal
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fragment.R2
+{
+    /// <summary>
+    /// Narrow hose under high pressure.
+    /// </summary>
+    public class HighPresssureHose : Hose
+    {
+    }
+}

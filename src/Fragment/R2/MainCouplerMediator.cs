@@ -1,0 +1,9 @@
+namespace Fragment.R2
+{
+    public class MainCouplerMediator : ExtinguishantConnectionPointMediator
+    {
+        public MainCouplerMediator(MainCoupler model) : base(model)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fragment.R2
+{
+    public class PumpMediator : ExtinguishantConnectionPointMediator
+    {
+        public PumpMediator(PumpModel model) : base(model)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fragment.R2
+{
+    public class StretcherMediator : ToolMediator
+    {
+        public StretcherMediator(Stretcher model) : base(model)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fragment.R2
+{
+    public class TurretMediator : ExtinguishantConnectionPointMediator
+    {
+        public TurretMediator(TurretModel model) : base(model)
+        {
+        }
+    }
+}

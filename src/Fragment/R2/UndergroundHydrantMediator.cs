@@ -1,0 +1,9 @@
+namespace Fragment.R2
+{
+    public class UndergroundHydrantMediator : ExtinguishantConnectionPointMediator
+    {
+        public UndergroundHydrantMediator(UndergroundHydrant model) : base(model)
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+public class LadderVehicleMediator : VehicleMediator
+{
+    public LadderVehicleMediator(LadderVehicle vehicle) : base(vehicle)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class LightFireEngineMediator : VehicleMediator
+{
+    public LightFireEngineMediator(LightFireEngine vehicle) : base(vehicle)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class ParamedicMediator : StaffMediator
+{
+    public ParamedicMediator(Paramedic staff) : base(staff)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class PowderTenderMediator : VehicleMediator
+{
+    public PowderTenderMediator(PowderTender vehicle) : base(vehicle)
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The units selected in a state's scene.
+/// </summary>
+public class SelectionSystem : IManager
+{
+    public void CleanUp()
+    {
+    }
+}

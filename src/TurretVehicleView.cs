@@ -1,0 +1,6 @@
+/// <summary>
+/// The view of a vehicle with a turret on its roof.
+/// </summary>
+public class TurretVehicleView : ExtinguishingVehicleView
+{
+}

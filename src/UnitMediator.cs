@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Joins a unit in a mission to its view, which moves at the mediator's speed.
+/// </summary>
+public abstract class UnitMediator : IMediator
+{
+    protected UnitMediator(Unit unit)
+    {
+        UnitModel = unit;
+    }
+
+    public Unit UnitModel { get; private set; }
+
+    public UnitView CurrentView { get; private set; }
+
+    public float Speed { get; protected set; }
+
+    public float Acceleration { get; protected set; }
+
+    /// <summary>
+    /// Makes a view of the given type among the state's objects and joins it to this mediator.
+    /// </summary>
+    protected void CreateView<T>() where T : UnitView
+    {
+        CurrentView = new GameObject(UnitModel.GetType().Name).AddComponent<T>();
+        CurrentView.transform.parent = StateObjectHolder.GetStateObjectParent();
+        CurrentView.CurrentUnitMediator = this;
+    }
+
+    #region IMediator
+
+    public Vector3 Position
+    {
+        get { return CurrentView != null ? CurrentView.transform.position : Vector3.zero; }
+    }
+
+    public void ShowView()
+    {
+        if (CurrentView != null)
+        {
+            CurrentView.gameObject.SetActive(true);
+        }
+    }
+
+    public void DestroyView()
+    {
+        if (CurrentView != null)
+        {
+            Object.Destroy(CurrentView.gameObject);
+            CurrentView = null;
+        }
+    }
+
+    // A unit's mediator holds no subscriptions.
+    public virtual void Discard()
+    {
+    }
+
+    #endregion
+}

@@ -1,0 +1,9 @@
+public class VehicleCreatedMessage
+{
+    public VehicleCreatedMessage(Vehicle createdVehicle)
+    {
+        CreatedVehicle = createdVehicle;
+    }
+
+    public Vehicle CreatedVehicle { get; private set; }
+}

@@ -1,0 +1,34 @@
+using Fragment.R2;
+using UnityEngine;
+
+/// <summary>
+/// A vehicle in a mission: its view arrives at the scene's spawn point and drives at the vehicle's
+/// speed, reaching it in two seconds.
+/// </summary>
+public abstract class VehicleMediator : UnitMediator
+{
+    private const float SecondsToFullSpeed = 2f;
+
+    protected VehicleMediator(Vehicle vehicle) : base(vehicle)
+    {
+        VehicleModel = vehicle;
+        Speed = vehicle.Speed;
+        Acceleration = vehicle.Speed / SecondsToFullSpeed;
+
+        CreateView<VehicleView>();
+
+        var spawnPoint = Object.FindObjectOfType(typeof(SpawnPoint)) as SpawnPoint;
+        if (spawnPoint != null)
+        {
+            CurrentView.transform.position = spawnPoint.transform.position;
+            CurrentView.transform.rotation = spawnPoint.transform.rotation;
+        }
+    }
+
+    public Vehicle VehicleModel { get; private set; }
+
+    public PumpModel AssociatedPump
+    {
+        get { return VehicleModel.AssociatedPump; }
+    }
+}

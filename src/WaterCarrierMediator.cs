@@ -1,0 +1,6 @@
+public class WaterCarrierMediator : VehicleMediator
+{
+    public WaterCarrierMediator(WaterCarrier vehicle) : base(vehicle)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class WaterTenderMediator : VehicleMediator
+{
+    public WaterTenderMediator(WaterTender vehicle) : base(vehicle)
+    {
+    }
+}

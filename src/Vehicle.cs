@@ -29,8 +29,10 @@ public abstract class Vehicle : Unit
         Callsign = new string(VehicleType.ToString().Where(char.IsUpper).ToArray()) + "-" + ++_vehiclesMade;
         StaffAmount = template.StaffAmount;
         GUIPicture = template.GUIPicture;
+        Speed = template.Speed;
         Driver = new Engineer();
         VehicleColor = VehicleColorContainer.Instance.VehicleColors[0];
+        AssociatedPump = new PumpModel(template.WaterCapacity);
 
         _toolSlots = new ToolSlot[template.ToolAmount];
         for (int i = 0; i < _toolSlots.Length; i++)
@@ -57,12 +59,19 @@ public abstract class Vehicle : Unit
 
     public string GUIPicture { get; private set; }
 
-    public Engineer Driver { get; private set; }
+    public float Speed { get; private set; }
 
     /// <summary>
     /// The paint; a new vehicle has the first colour of VehicleColorContainer.
     /// </summary>
     public VehicleColor VehicleColor { get; set; }
+
+    public Engineer Driver { get; private set; }
+
+    /// <summary>
+    /// The vehicle's own pump, holding its water.
+    /// </summary>
+    public PumpModel AssociatedPump { get; private set; }
 
     public Staff[] AssociatedStaff
     {
@@ -80,6 +89,14 @@ public abstract class Vehicle : Unit
     public ToolModel[] Tools
     {
         get { return _toolSlots.Where(slot => !slot.IsFree()).Select(slot => slot.GetTool()).ToArray(); }
+    }
+
+    /// <summary>
+    /// The tools in the occupied slots and the vehicle's pump.
+    /// </summary>
+    public ToolModel[] AssociatedTools
+    {
+        get { return Tools.Concat(new ToolModel[] { AssociatedPump }).ToArray(); }
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using Fragment.R2;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +12,26 @@ public abstract class StaffMediator : UnitMediator
     }
 
     public Staff StaffModel { get; private set; }
+
+    /// <summary>
+    /// The tool in the staff member's hands; null when there is none.
+    /// </summary>
+    public ToolMediator CurrentTool { get; set; }
+
+    /// <summary>
+    /// The tool goes back to the storage it was taken from, if any, and out of sight; the hands
+    /// are empty after.
+    /// </summary>
+    public void ReturnCurrentTool()
+    {
+        if (CurrentTool.ToolStorage != null)
+        {
+            CurrentTool.ToolStorage.ReturnToolToStorage(CurrentTool);
+        }
+
+        CurrentTool.DestroyView();
+        CurrentTool = null;
+    }
 
     /// <summary>
     /// The staff member appears standing at the position, facing its way.

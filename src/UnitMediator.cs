@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Joins a unit in a mission to its view, which moves at the mediator's speed.
+/// Joins a unit in a mission to its view, which moves at the mediator's speed. The player can
+/// select it.
 /// </summary>
-public abstract class UnitMediator : IMediator
+public abstract class UnitMediator : IMediator, ISelectable
 {
     protected UnitMediator(Unit unit)
     {
@@ -17,6 +18,11 @@ public abstract class UnitMediator : IMediator
     public float Speed { get; protected set; }
 
     public float Acceleration { get; protected set; }
+
+    public Unit SelectableUnit
+    {
+        get { return UnitModel; }
+    }
 
     /// <summary>
     /// Makes a view of the given type among the state's objects and joins it to this mediator.

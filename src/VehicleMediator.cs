@@ -15,7 +15,7 @@ public abstract class VehicleMediator : UnitMediator
         Speed = vehicle.Speed;
         Acceleration = vehicle.Speed / SecondsToFullSpeed;
 
-        CreateView<VehicleView>();
+        CreateVehicleView();
 
         var spawnPoint = Object.FindObjectOfType(typeof(SpawnPoint)) as SpawnPoint;
         if (spawnPoint != null)
@@ -27,8 +27,21 @@ public abstract class VehicleMediator : UnitMediator
 
     public Vehicle VehicleModel { get; private set; }
 
+    public VehicleView CurrentVehicleView
+    {
+        get { return CurrentView as VehicleView; }
+    }
+
     public PumpModel AssociatedPump
     {
         get { return VehicleModel.AssociatedPump; }
+    }
+
+    /// <summary>
+    /// Called from the constructor: the view of the vehicle's kind.
+    /// </summary>
+    protected virtual void CreateVehicleView()
+    {
+        CreateView<VehicleView>();
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Fragment.R2;
 
 namespace Fragment
 {

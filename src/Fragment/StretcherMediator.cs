@@ -1,4 +1,6 @@
-namespace Fragment.R2
+using Fragment.R2;
+
+namespace Fragment
 {
     public class StretcherMediator : ToolMediator
     {

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a target is being acted on.
+/// </summary>
+public enum TargetState
+{
+    Off,
+    On
+}

@@ -99,7 +99,6 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 point) { return localToWorldMatrix.MultiplyPoint3x4(point); }
         public Vector3 InverseTransformPoint(Vector3 point) { return worldToLocalMatrix.MultiplyPoint3x4(point); }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
         public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
         {
@@ -113,11 +112,6 @@ namespace UnityEngine
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
         {
             Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
 
         public void LookAt(Vector3 worldPosition)
@@ -146,16 +140,6 @@ namespace UnityEngine
                     return null;
             }
             return current;
-        }
-
-        public Transform FindChild(string name)
-        {
-            return Find(name);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            return this == other || (_parent != null && _parent.IsChildOf(other));
         }
 
         public void DetachChildren()

@@ -1,6 +1,5 @@
 using Fragment;
 using Fragment.Pathfinding;
-using UnityEngine;
 
 /// <summary>
 /// A unit's view in a state's scene. Setting its mediator sets the view up for that unit.
@@ -31,24 +30,5 @@ public class UnitView : InWorldObjectView
 
     protected virtual void InitObject()
     {
-    }
-
-    /// <summary>
-    /// Puts the view under the parent, at the position and rotation given in the parent's space
-    /// (Self) or the world's.
-    /// </summary>
-    public void SetTransform(Transform parent, Vector3 position, Quaternion rotation, Space space = Space.Self)
-    {
-        transform.parent = parent;
-        if (space == Space.Self)
-        {
-            transform.localPosition = position;
-            transform.localRotation = rotation;
-        }
-        else
-        {
-            transform.position = position;
-            transform.rotation = rotation;
-        }
     }
 }

@@ -29,5 +29,24 @@ namespace Fragment
                 return mover != null ? mover.Speed : 0f;
             }
         }
+
+        /// <summary>
+        /// Puts the view under the parent, at the position and rotation given in the parent's space
+        /// (Self) or the world's.
+        /// </summary>
+        public void SetTransform(Transform parent, Vector3 position, Quaternion rotation, Space space = Space.Self)
+        {
+            transform.parent = parent;
+            if (space == Space.Self)
+            {
+                transform.localPosition = position;
+                transform.localRotation = rotation;
+            }
+            else
+            {
+                transform.position = position;
+                transform.rotation = rotation;
+            }
+        }
     }
 }

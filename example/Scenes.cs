@@ -55,7 +55,7 @@ public static class Scenes
     /// <summary>
     /// A mission: its holder with the graph types, a human grid (node size 1) and a vehicle grid
     /// (node size 2) over x and z from -20 to 20, and a spawn point at the south edge with eight
-    /// places for staff beside it.
+    /// places for staff beside it, all under the holder.
     /// </summary>
     static void BuildMission()
     {
@@ -69,12 +69,16 @@ public static class Scenes
             new GraphTypeHolder { GraphType = PathfinderType.Vehicle, GraphId = 1 }
         };
 
-        new GameObject("A*").AddComponent<AstarPath>().graphs = new NavGraph[]
+        // Under the holder, so that they go with the scene when the mission is left.
+        var astar = new GameObject("A*").AddComponent<AstarPath>();
+        astar.transform.parent = mission.transform;
+        astar.graphs = new NavGraph[]
         {
             new GridGraph { width = 41, depth = 41, nodeSize = 1 }, new GridGraph { width = 21, depth = 21, nodeSize = 2 }
         };
 
         var spawnPoint = new GameObject("SpawnPoint").AddComponent<SpawnPoint>().transform;
+        spawnPoint.parent = mission.transform;
         spawnPoint.position = new Vector3(0f, 0f, -16f);
         for (int i = 0; i < 8; i++)
         {

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// What a mission is: its kind, name, what it asks of the player and its music.
+/// What a mission is: its kind, name, what it asks of the player, its music and its scene.
 /// </summary>
 [Serializable]
 public class MissionData
@@ -19,4 +19,5 @@ public class MissionData
     public bool FireRequirement;
     public bool MedicalRequirement;
     public MusicTrackName MusicTrackName;
+    public SceneConfig.Scene Scene;
 }

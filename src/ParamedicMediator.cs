@@ -1,3 +1,4 @@
+using Fragment;
 using UnityEngine;
 
 /// <summary>
@@ -21,5 +22,10 @@ public class ParamedicMediator : StaffMediator
     {
         Transform node = CurrentView.transform.FindByName(StretcherToolNodeName, true, true);
         return node != null ? node : CurrentView.transform;
+    }
+
+    protected override void AddAnimator()
+    {
+        CurrentView.gameObject.AddComponent<ParamedicAnimator>().Mediator = this;
     }
 }

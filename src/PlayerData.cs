@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Fragment.R2;
 using Fragment.R2.PlayerProgression;
 
 /// <summary>
@@ -30,7 +31,8 @@ public class PlayerData
     /// <summary>
     /// A new game: every starting station of StationContainer, each with a vehicle of every free
     /// (price 0) vehicle template and a member of every free staff template as far as its slots
-    /// go. The stations are registered for Station.GetStationById.
+    /// go; the vehicles get their starting tools and crews. The stations are registered for
+    /// Station.GetStationById.
     /// </summary>
     public static PlayerData CreateNewGame()
     {
@@ -52,8 +54,37 @@ public class PlayerData
             }
         }
 
+        data.EquipStartingVehicles();
         data.RegisterStations();
         return data;
+    }
+
+    /// <summary>
+    /// Fills the vehicles' tool slots with their type's starting tools, and seats the
+    /// firefighters on the fire engines and the paramedics on the ambulances while there are seats.
+    /// </summary>
+    private void EquipStartingVehicles()
+    {
+        foreach (Vehicle vehicle in _vehicles)
+        {
+            VehicleContainer.StartingToolSet toolSet = VehicleContainer.Instance.StartingTools.Find(set => set.VehicleType == vehicle.VehicleType);
+            for (int i = 0; toolSet != null && i < toolSet.Tools.Length && i < vehicle.ToolSlots.Length; i++)
+            {
+                ToolTemplate template = ToolContainer.Instance.ToolTemplates.Find(t => t.ToolType == toolSet.Tools[i]);
+                vehicle.ToolSlots[i].SetTool(ToolContainer.Instance.ConstructTool(template));
+            }
+        }
+
+        foreach (Staff staffMember in _staff)
+        {
+            foreach (Vehicle vehicle in _vehicles)
+            {
+                if ((staffMember is Paramedic ? vehicle is Ambulance : vehicle is FireEngine) && vehicle.AddStaffMemberToVehicle(staffMember))
+                {
+                    break;
+                }
+            }
+        }
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using Fragment;
 using Fragment.R2;
 using UnityEngine;
 
@@ -41,10 +42,19 @@ public abstract class StaffMediator : UnitMediator
         if (CurrentView == null)
         {
             CreateView<StaffView>();
+            AddAnimator();
         }
 
         CurrentView.transform.position = position.position;
         CurrentView.transform.rotation = position.rotation;
         ShowView();
+    }
+
+    /// <summary>
+    /// The animator that plays the staff member's moves on its view.
+    /// </summary>
+    protected virtual void AddAnimator()
+    {
+        CurrentView.gameObject.AddComponent<StaffAnimator>().Mediator = this;
     }
 }

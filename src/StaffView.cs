@@ -1,5 +1,8 @@
+using Fragment;
+using Fragment.Pathfinding;
+
 /// <summary>
-/// A staff member's view.
+/// A staff member's view; it walks with its mover.
 /// </summary>
 public class StaffView : UnitView
 {
@@ -8,5 +11,13 @@ public class StaffView : UnitView
     public override string ObserverPrefabPath
     {
         get { return PathToDisplayPrefab; }
+    }
+
+    protected override void InitObject()
+    {
+        base.InitObject();
+
+        Mover = gameObject.GetOrAddComponent<AstarStaffMover>();
+        Mover.CurrentUnit = CurrentUnitMediator;
     }
 }

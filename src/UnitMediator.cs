@@ -25,11 +25,18 @@ public abstract class UnitMediator : IMediator, ISelectable
     }
 
     /// <summary>
-    /// Makes a view of the given type among the state's objects and joins it to this mediator.
+    /// Makes a view of the given type, with empty children of the given names, among the state's
+    /// objects and joins it to this mediator.
     /// </summary>
-    protected void CreateView<T>() where T : UnitView
+    protected void CreateView<T>(params string[] childNames) where T : UnitView
     {
-        CurrentView = new GameObject(UnitModel.GetType().Name).AddComponent<T>();
+        var view = new GameObject(UnitModel.GetType().Name);
+        foreach (string childName in childNames)
+        {
+            new GameObject(childName).transform.parent = view.transform;
+        }
+
+        CurrentView = view.AddComponent<T>();
         CurrentView.transform.parent = StateObjectHolder.GetStateObjectParent();
         CurrentView.CurrentUnitMediator = this;
     }

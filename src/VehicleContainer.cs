@@ -15,6 +15,19 @@ public class VehicleContainer : ScriptableObject
     [SerializeField]
     public List<VehicleTemplate> VehicleTemplates = new List<VehicleTemplate>();
 
+    /// <summary>
+    /// The tools that a new game's vehicles carry, by vehicle type.
+    /// </summary>
+    [SerializeField]
+    public List<StartingToolSet> StartingTools = new List<StartingToolSet>();
+
+    [Serializable]
+    public class StartingToolSet
+    {
+        public VehicleTemplate.Type VehicleType;
+        public ToolTemplate.Type[] Tools;
+    }
+
     public static VehicleContainer Instance
     {
         get

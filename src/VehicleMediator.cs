@@ -9,6 +9,11 @@ public abstract class VehicleMediator : UnitMediator
 {
     private const float SecondsToFullSpeed = 2f;
 
+    /// <summary>
+    /// The child of a vehicle's view that its view looks up, where work at the vehicle is done.
+    /// </summary>
+    protected const string AnimationPointName = "AnimationPoint";
+
     protected VehicleMediator(Vehicle vehicle) : base(vehicle)
     {
         VehicleModel = vehicle;

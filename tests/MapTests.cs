@@ -100,6 +100,57 @@ public class MapTests : IDisposable
     }
 
     [Fact]
+    public void AcceptedDispatchIsPlayedOnSiteAndItsEndReturnsToTheMap()
+    {
+        var created = Listen<DispatchCreatedMessage>();
+        Host.Step(2, 31f);
+        Dispatch dispatch = created.Single().Dispatch;
+        Vehicle[] vehicles = Data.PlayerVehicles;
+        foreach (Vehicle vehicle in vehicles)
+        {
+            var row = Widget<DispatchVehicleListItem>();
+            row.gameObject.SetActive(true);
+            row.CurrentVehicle = Mediator(vehicle);
+            row.TargetDispatch = dispatch;
+            row.Button.SendMessage("OnClick");
+        }
+        Staff firefighter = Data.PlayerStaff.OfType<Firefighter>().Single();
+        Paramedic paramedic = Data.PlayerStaff.OfType<Paramedic>().Single();
+
+        dispatch.Accept();
+        Host.Step(3);
+
+        Assert.Equal(GameState.Type.Mission, MonoSingleton<GameStateControl>.Instance.CurrentState.StateType);
+        Assert.Same(dispatch.Mission, AppManager.Game.CurrentMission);
+        Assert.Equal(dispatch.MissionData.Scene, SceneConfig.GetSceneByState(GameState.Type.Mission));
+        Assert.All(vehicles, v => Assert.Equal(Unit.Status.OnMission, v.CurrentStatus));
+        var holder = StateObjectHolder.GetStateObject(GameState.Type.Mission).GetComponent<MissionStateObjectHolder>();
+        var registered = (System.Collections.IDictionary)typeof(MissionStateObjectHolder)
+            .GetField("_mediators", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(holder);
+        Assert.All(vehicles.SelectMany(v => v.AssociatedStaff.Concat<IModel>(v.AssociatedTools).Concat(new[] { v })),
+            model => Assert.True(registered.Contains(model)));
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<StaffView>().Length);
+        var medic = (ParamedicMediator)holder.GetMediator(paramedic);
+        Assert.Same(medic, medic.CurrentView.GetComponent<ParamedicAnimator>().Mediator);
+        var crew = (StaffMediator)holder.GetMediator(firefighter);
+        Assert.Same(crew, crew.CurrentView.GetComponent<StaffAnimator>().Mediator);
+        medic.CurrentView.Mover.MoveTo(medic.Position + new Vector3(0f, 0f, 4f), () => { });
+        Host.Step(10);
+        Assert.True(medic.CurrentView.GetComponent<Animator>().GetFloat(CharacterAnimator.SpeedName) > 0f);
+
+        firefighter.Health = 60f;
+        holder.GetManager<MissionManager>().EndMission();
+        Host.Step(3);
+
+        Assert.Equal(GameState.Type.Map, MonoSingleton<GameStateControl>.Instance.CurrentState.StateType);
+        Assert.True(dispatch.Mission.MissionEnded);
+        Assert.DoesNotContain(dispatch, Dispatches.ActiveDispatches);
+        Assert.All(vehicles, v => Assert.Equal(Unit.Status.AtStation, v.CurrentStatus));
+        Assert.Equal(Unit.Status.Injured, firefighter.CurrentStatus);
+        Assert.Equal(paramedic.MaxHealth, paramedic.Health);
+    }
+
+    [Fact]
     public void SpawnerCreatesDispatchesAsMapTimeRunsAndTheListFollows()
     {
         var list = new GameObject("List").AddComponent<DispatchList>();
@@ -177,8 +228,10 @@ public class MapTests : IDisposable
         sent.CurrentStatus = Unit.Status.OnMission;
         Assert.Equal(Tuple.Create(0, 1), Tuple.Create(dispatch.VehiclesEnRoute, dispatch.VehiclesOnSite));
         Assert.True(dispatch.HasTimeLimit);
-        Host.Step(1, 2f);
-        Assert.Equal(118f, dispatch.RemainingTime);
+        // While a vehicle is sent, the dispatch does not run out of time.
+        Host.Step(1, 200f);
+        Assert.Equal(120f, dispatch.RemainingTime);
+        Assert.Contains(dispatch, Dispatches.ActiveDispatches);
 
         grid.RemoveButton.SendMessage("OnClick");
         Assert.Empty(dispatch.Vehicles);
@@ -204,8 +257,11 @@ public class MapTests : IDisposable
         Assert.Equal("Fire reported, Casualties reported, Caution advised", story.GetDispatchTexts());
         Assert.Equal(new[] { "dispatch_f_medicalemergency" }, medical.GetDispatchSounds());
         Assert.Equal("Medical emergency", medical.GetDispatchTexts());
-        story.Accept();
-        Assert.Same(story, accepted.Single().Dispatch);
+        // With no vehicle sent, accepting does not enter the mission.
+        medical.Accept();
+        Assert.Same(medical, accepted.Single().Dispatch);
+        Assert.Equal(GameState.Type.Map, MonoSingleton<GameStateControl>.Instance.CurrentState.StateType);
+        Assert.Null(AppManager.Game.CurrentMission);
 
         Assert.True(AppManager.SaveLoadSystem.Save("map", 1));
         medical.Decline();
@@ -222,8 +278,8 @@ public class MapTests : IDisposable
         Assert.Same(engine, restored[0].Vehicles.Single().VehicleModel);
         Assert.True(restored[0].IsVehicleAttending(engine));
         Assert.Equal(Unit.Status.EnRouteToMission, engine.CurrentStatus);
-        restored[0].Accept();
-        Assert.Same(restored[0], accepted.Last().Dispatch);
+        restored[1].Accept();
+        Assert.Same(restored[1], accepted.Last().Dispatch);
         Assert.True(restored[0].RemoveVehicle(engine));
         Assert.Equal(Unit.Status.AtStation, engine.CurrentStatus);
     }

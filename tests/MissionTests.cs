@@ -23,7 +23,7 @@ public class MissionTests : IDisposable
 
     /// <summary>
     /// The engine, with two of the crew and an extinguisher storage, is sent to a dispatch from the
-    /// map; once it is on site the mission is entered.
+    /// map; accepting it enters the mission.
     /// </summary>
     public MissionTests()
     {
@@ -40,11 +40,7 @@ public class MissionTests : IDisposable
         AppManager.Game.Dispatch.AddDispatch(_dispatch);
         var sent = (DispatchVehicleMediator)map.GetMediator(_engine);
         sent.Dispatch(_dispatch);
-        sent.CurrentStatus = Unit.Status.OnMission;
-
-        AppManager.Game.CurrentMission = _dispatch.Mission;
-        SceneConfig.SetSceneForState(GameState.Type.Mission, SceneConfig.Scene.SuburbanFarm);
-        Control.SetStateByType(GameState.Type.Mission);
+        _dispatch.Accept();
         Host.Step(3);
     }
 

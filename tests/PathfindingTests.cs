@@ -9,37 +9,11 @@ using Xunit;
 
 public class PathfindingTests
 {
-    /// <summary>Sets up the managers and graphs as MissionStateObjectHolder does, until it is in the build.</summary>
-    class TestMissionHolder : StateObjectHolder
-    {
-        public override GameState.Type CurrentGameState { get { return GameState.Type.Mission; } }
-        protected override void InitObjectHolder()
-        {
-            AddManager(new PathFindingSystem(PathFindingSystem.PathfindingType.Astar, new[] {
-                new GraphTypeHolder { GraphType = PathfinderType.Human, GraphId = 0 },
-                new GraphTypeHolder { GraphType = PathfinderType.Vehicle, GraphId = 1 } }));
-            AddManager(new AreaSystem());
-        }
-        protected override void AfterInitActions() { }
-        protected override void AddUnits() { }
-        protected override IMediator CreateMediator(IModel model) { return null; }
-        public override IMediator GetMediator(IModel model) { return null; }
-        protected void Start() { AstarPath.active.Scan(); }
-    }
-
     class User : IPathUser
     {
         public ReserveAction ReserveAction { get; set; } = ReserveAction.SetTag;
         public int ReservedNodeTag { get; set; }
         public int TraversableTags { get { return AstarPathFinder.DefaultPassableTags | 1 << ReservedNodeTag; } }
-    }
-
-    class Mediator : IMediator
-    {
-        public Vector3 Position { get { return Vector3.zero; } }
-        public void ShowView() { }
-        public void DestroyView() { }
-        public void Discard() { }
     }
 
     class Connection : IAreaConnection
@@ -63,7 +37,12 @@ public class PathfindingTests
             var wall = new GameObject("Wall") { layer = LayerMask.NameToLayer("Wall") }.AddComponent<Collider>();
             wall.transform.position = new Vector3(-2, 1, 0);
             wall.size = new Vector3(17, 2, 1);
-            new GameObject("Mission").AddComponent<TestMissionHolder>();
+            var mission = new GameObject("Mission");
+            mission.SetActive(false);
+            mission.AddComponent<MissionStateObjectHolder>().GraphTypes = new[] {
+                new GraphTypeHolder { GraphType = PathfinderType.Human, GraphId = 0 },
+                new GraphTypeHolder { GraphType = PathfinderType.Vehicle, GraphId = 1 } };
+            mission.SetActive(true);
         });
         Host.LoadScene("Test mission");
         Host.Step();
@@ -136,11 +115,12 @@ public class PathfindingTests
     {
         var messages = new List<UnitSpeedChangedMessage>();
         var subscription = AppManager.EventAggregator.Subscribe<UnitSpeedChangedMessage>(messages.Add);
-        var unit = new Mediator();
-        var staff = new GameObject("Firefighter");
-        staff.transform.position = new Vector3(-6, 0, -6);
-        var mover = staff.AddComponent<AstarStaffMover>();
-        mover.CurrentUnit = unit;
+        var unit = (StaffMediator)StateObjectHolder.GetActiveStateObjectHolder().GetMediator(new Firefighter(StaffContainer.Instance.AllStaff[0]));
+        var exit = new GameObject("Exit").transform;
+        exit.position = new Vector3(-6, 0, -6);
+        unit.ExitVehicle(exit);
+        var staff = unit.CurrentView.gameObject;
+        AstarUnitMover mover = unit.CurrentView.Mover;
         Host.Step();
         Assert.True(Paths.GetClosestNode(staff.transform.position, PathfinderType.Human).IsReservedBy(mover));
 

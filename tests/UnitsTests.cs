@@ -171,8 +171,13 @@ public class UnitsTests
         Assert.Equal(4, station.GetStaffSlots(true).Length);
 
         Vehicle engine = data.PlayerVehicles[0];
+        Vehicle ambulance = data.PlayerVehicles[1];
         Assert.Same(engine, station.GetSlotByVehicle(engine).GetUnit());
         Staff paramedic = data.PlayerStaff[1];
+        Assert.Equal(new[] { data.PlayerStaff[0] }, engine.AssociatedStaff);
+        Assert.Equal(new[] { paramedic }, ambulance.AssociatedStaff);
+        Assert.Equal(new[] { typeof(MainCoupler), typeof(Nozzle), typeof(ExtinguisherStorage), typeof(OxygenBottleStorage) }, engine.Tools.Select(t => t.GetType()));
+        Assert.Equal(new[] { typeof(Stretcher), typeof(MedKit), typeof(DoctorKit), typeof(Defibrillator) }, ambulance.Tools.Select(t => t.GetType()));
         Assert.True(engine.AddStaffMemberToVehicle(paramedic));
         Assert.Same(paramedic, station.GetSlotByStaff(paramedic).GetUnit());
 
@@ -183,7 +188,7 @@ public class UnitsTests
         Assert.Equal(4, station.GetStaffSlots(true).Length);
         data.DismissStaff(paramedic);
         Assert.Single(data.PlayerStaff);
-        Assert.Empty(engine.AssociatedStaff);
+        Assert.Equal(new[] { data.PlayerStaff[0] }, engine.AssociatedStaff);
         Assert.Null(station.GetSlotByStaff(paramedic));
         Assert.True(station.AddUnit(paramedic));
         Assert.Equal(new[] { "-Paramedic", "+Paramedic" }, seen);

@@ -1,4 +1,5 @@
 using Fragment.R2;
+using UnityEngine;
 
 namespace Fragment
 {
@@ -6,6 +7,18 @@ namespace Fragment
     {
         public StretcherMediator(Stretcher model) : base(model)
         {
+        }
+
+        /// <summary>
+        /// The view gets the stretcher's own animator.
+        /// </summary>
+        public override bool CreateToolView(Transform parent)
+        {
+            if (!base.CreateToolView(parent))
+                return false;
+
+            CurrentView.gameObject.AddComponent<StretcherAnimator>().CurrentStretcher = this;
+            return true;
         }
     }
 }

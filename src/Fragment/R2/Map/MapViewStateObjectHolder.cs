@@ -4,6 +4,8 @@ using System.Reflection;
 using System.Collections.Generic;
 using Fragment.R2;
 using Fragment.R2.EventSystem;
+using Fragment.R2.DispatchSystem;
+using Fragment.R2.DispatchSystem.Messages;
 
 namespace Fragment.R2.Map {
 
@@ -33,9 +35,11 @@ namespace Fragment.R2.Map {
         }
 
         private ISubscription<EventAnsweredMessage> _eventAnsweredSub;
+        private ISubscription<DispatchAcceptedMessage> _dispatchAcceptedSub;
 
         protected override void OnEnable() {
             _eventAnsweredSub = AppManager.EventAggregator.Subscribe<EventAnsweredMessage>(HandleEventAnswered);
+            _dispatchAcceptedSub = AppManager.EventAggregator.Subscribe<DispatchAcceptedMessage>(HandleDispatchAccepted);
 
             // Back from a finished mission: the mission is reset, staff go back onto their
             // vehicles and tools are reset.
@@ -62,6 +66,8 @@ namespace Fragment.R2.Map {
         protected virtual void OnDisable() {
             AppManager.EventAggregator.UnSubscribe(_eventAnsweredSub);
             _eventAnsweredSub = null;
+            AppManager.EventAggregator.UnSubscribe(_dispatchAcceptedSub);
+            _dispatchAcceptedSub = null;
         }
 
         private void HandleEventAnswered(EventAnsweredMessage message) {
@@ -69,6 +75,24 @@ namespace Fragment.R2.Map {
                 // An event answer that ends the game always returns to the main menu.
                 GameStateControl.Instance.SetStateByType(GameState.Type.MainMenu);
             }
+        }
+
+        /// <summary>
+        /// An accepted dispatch that can be entered becomes the current mission: its vehicles are
+        /// on site and the mission's scene is loaded.
+        /// </summary>
+        private void HandleDispatchAccepted(DispatchAcceptedMessage message) {
+            Dispatch dispatch = message.Dispatch;
+            if (!dispatch.CanBeEntered) return;
+
+            AppManager.Game.CurrentMission = dispatch.Mission;
+            SceneConfig.SetSceneForState(GameState.Type.Mission, dispatch.MissionData.Scene);
+
+            foreach (DispatchVehicleMediator vehicle in dispatch.Vehicles) {
+                vehicle.CurrentStatus = Unit.Status.OnMission;
+            }
+
+            GameStateControl.Instance.SetStateByType(GameState.Type.Mission);
         }
 
         // --- UNITS ---

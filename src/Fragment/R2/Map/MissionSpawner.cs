@@ -8,8 +8,8 @@ namespace Fragment.R2.Map
     /// <summary>
     /// Creates a dispatch for a mission from the randomizer's pools each time SpawnInterval of map
     /// time has passed, at one of the spawn points, and removes the dispatches that were declined,
-    /// ran out of time or whose mission has ended. It gives every dispatch the EventAggregator and
-    /// the MediatorMap, the restored ones too.
+    /// ran out of time while no vehicle was sent or whose mission has ended. It gives every
+    /// dispatch the EventAggregator and the MediatorMap, the restored ones too.
     /// </summary>
     public class MissionSpawner : MonoBehaviour, IManager, IDispatchMediatorMap
     {
@@ -54,10 +54,15 @@ namespace Fragment.R2.Map
 
             foreach (Dispatch dispatch in Dispatches.ActiveDispatches)
             {
-                dispatch.AdjustRemainingTime(-deltaTime);
+                // Only a dispatch that no vehicle was sent to waits out its time limit.
+                bool waiting = dispatch.Vehicles.Length == 0;
+                if (waiting)
+                {
+                    dispatch.AdjustRemainingTime(-deltaTime);
+                }
 
                 if (dispatch.CurrentStatus == Dispatch.Status.Declined || dispatch.Mission.MissionEnded
-                    || (dispatch.HasTimeLimit && dispatch.RemainingTime <= 0f))
+                    || (waiting && dispatch.HasTimeLimit && dispatch.RemainingTime <= 0f))
                 {
                     Dispatches.RemoveDispatch(dispatch);
                 }

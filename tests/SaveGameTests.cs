@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Fragment.R2.GUI;
 using SaveGameSystem;
 using SaveGameSystem.Json;
 using UnityEngine;
@@ -446,5 +447,45 @@ public class SaveGameTests : IDisposable
         Assert.Empty(restored.Empty);
         Assert.Same(registryList, Registry.All);
         Assert.Same(node, Registry.All.Single());
+    }
+
+    static T AddPage<T>(PauseMenu menu) where T : PauseMenuSubView
+    {
+        var page = new GameObject(typeof(T).Name);
+        page.SetActive(false);
+        page.transform.parent = menu.transform;
+        var list = new GameObject("List").AddComponent<SaveListGUIView>();
+        list.transform.parent = page.transform;
+        var accept = new GameObject("Accept").AddComponent<UIButton>();
+        accept.transform.parent = page.transform;
+        T view = page.AddComponent<T>();
+        view.AcceptButton = accept;
+        typeof(T).GetField("SaveList").SetValue(view, list);
+        return view;
+    }
+
+    [Fact]
+    public void SaveAndLoadPagesOpenWithTheirGuiStates()
+    {
+        TestWorld.Start();
+        MonoSingleton<GameStateControl>.Instance.SetStateByType(GameState.Type.Map);
+        Host.Step(3);
+        var menu = new GameObject("PauseMenu").AddComponent<PauseMenu>();
+        menu.SaveGamePage = AddPage<SaveGameGUIView>(menu);
+        menu.LoadGamePage = AddPage<LoadGameGUIView>(menu);
+        GameState map = MonoSingleton<GameStateControl>.Instance.CurrentState;
+
+        map.SetStateByType(GUIState.Type.SaveGame);
+        Assert.True(menu.SaveGamePage.gameObject.activeSelf);
+
+        var slot = menu.SaveGamePage.SaveList.GetComponentsInChildren<SaveSlotGUIItem>().First();
+        slot.SendMessage("OnClick");
+        menu.SaveGamePage.AcceptButton.SendMessage("OnClick");
+        Assert.Equal("New save", SaveSystem.Manager.GetHeader(slot.Slot).Description);
+        Assert.Equal(GUIState.Type.None, map.CurrentState.StateType);
+        Assert.False(menu.SaveGamePage.gameObject.activeSelf);
+
+        map.SetStateByType(GUIState.Type.LoadGame);
+        Assert.True(menu.LoadGamePage.gameObject.activeSelf);
     }
 }

@@ -331,6 +331,9 @@ public class StationTests : IDisposable
         Staff injured = Data.PlayerStaff[0], healed = Data.PlayerStaff[1];
         Firefighter doomed = NewFirefighter("Anna");
         Data.AddStaff(doomed, Station1);
+        // Read the crew again, Anna in it, as on the map's next enable.
+        injuries.enabled = false;
+        injuries.enabled = true;
         foreach (Staff member in new[] { injured, healed, doomed })
             engine.AddStaffMemberToVehicle(member);
         injured.Health = 60;
@@ -360,6 +363,7 @@ public class StationTests : IDisposable
         Assert.Equal(Unit.Status.AtStation, injured.CurrentStatus);
         Assert.Same(injuries.RecoveredEvent, events[2].Event);
         Assert.Equal(3, events.Count);
+        Assert.NotEqual(Unit.Status.AtStation, doomed.CurrentStatus);
     }
 
     [Fact]

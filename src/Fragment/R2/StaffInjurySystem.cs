@@ -44,7 +44,7 @@ namespace Fragment.R2 {
         }
 
         private void ReduceInjuryTimer(Staff staffMember) {
-            if (!staffMember.IsInjured) return;
+            if (!staffMember.IsInjured || staffMember.IsDead) return;
 
             // Counts down on map time, so recovery stalls while the map clock is paused during a
             // mission.

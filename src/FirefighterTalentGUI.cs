@@ -49,7 +49,7 @@ public class FirefighterTalentGUI : MonoBehaviour
 
         GUILayout.Label(info);
 
-        if (GUILayout.Button(rankUp.Talent1.Name.ToUpper() + "\n" + rankUp.Talent1.Description))
+        if (GUILayout.Button(LocalizationHelper.Get(rankUp.Talent1.Name).ToUpper() + "\n" + LocalizationHelper.Get(rankUp.Talent1.Description)))
         {
             affectedFirefighter.ApplyTalent(rankUp.Talent1);
             // Removing the rank-up ends the prompt for it. If both buttons reported a click in one
@@ -58,7 +58,7 @@ public class FirefighterTalentGUI : MonoBehaviour
             _rankUpgrades.Remove(rankUp);
         }
 
-        if (GUILayout.Button(rankUp.Talent2.Name.ToUpper() + "\n" + rankUp.Talent2.Description))
+        if (GUILayout.Button(LocalizationHelper.Get(rankUp.Talent2.Name).ToUpper() + "\n" + LocalizationHelper.Get(rankUp.Talent2.Description)))
         {
             affectedFirefighter.ApplyTalent(rankUp.Talent2);
             _rankUpgrades.Remove(rankUp);

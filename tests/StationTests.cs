@@ -299,7 +299,7 @@ public class StationTests : IDisposable
         Staff member = Data.PlayerStaff.OfType<Firefighter>().First();
         Talent usar = new USARTraining();
         var rankUp = new RankUpgrade(usar, new HeroPotential(), Staff.Rank.Junior, 0, member);
-        string usarButton = usar.Name.ToUpper() + "\n" + usar.Description;
+        string usarButton = "USAR TRAINING\nSearch and rescue drills: 20 more maximum health.";
 
         AppManager.EventAggregator.Publish(new RankUpMessage(rankUp));
         Host.Step();

@@ -44,7 +44,7 @@ public class ManageCrewListItem : MonoBehaviour
 			// Firefighters are shown in red and every other type in green.
 			TypeLabel.color = ((staff.Type != StaffTemplate.Type.Firefighter) ? Color.green : Color.red);
 			// Health is divided by 100 and multiplied back, so 75 shows as "Status: 75%".
-			StatusLabel.text = "Status: " + staff.Health / 100f * 100f + "%";
+			StatusLabel.text = "Status: " + (staff.Health / 100f * 100f).ToString("G7") + "%";
 			RankSprite.spriteName = staff.RankGUIPicture;
 		}
 	}

@@ -87,7 +87,7 @@ public class ManageSelectedCrew : MonoBehaviour
 			TypeLabel.color = ((staff.Type != StaffTemplate.Type.Firefighter) ? Color.green : Color.red);
 			float num = 100f;
 			// Shows the health with no percent sign, e.g. 75.
-			StatusLabel.text = (staff.Health / num * 100f).ToString();
+			StatusLabel.text = (staff.Health / num * 100f).ToString("G7");
 			MissionLabel.text = "?";
 			RankItem[] ranks = _ranks;
 			foreach (RankItem rankItem in ranks)

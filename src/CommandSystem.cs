@@ -54,8 +54,8 @@ public class CommandSystem : IManager
     }
 
     /// <summary>
-    /// A task that ends as it begins makes way for the next at once; with none left the unit's
-    /// command is done.
+    /// A task that ends as it begins makes way for the next at once, as does one that needs a kind
+    /// of tool the unit does not hold, which ends unbegun; with none left the unit's command is done.
     /// </summary>
     private void BeginNextTask(UnitMediator unit)
     {
@@ -71,8 +71,24 @@ public class CommandSystem : IManager
             }
 
             _tasks[unit] = task;
-            task.Begin();
+            if (task.RequiredToolType == null || HoldsTool(unit, task.RequiredToolType))
+            {
+                task.Begin();
+            }
+            else
+            {
+                task.EndTask();
+            }
         } while (task.IsFinished);
+    }
+
+    /// <summary>
+    /// True when the unit is a staff member with a tool of the category in its hands.
+    /// </summary>
+    private static bool HoldsTool(UnitMediator unit, Fragment.R2.ToolCategory? category)
+    {
+        var staff = unit as StaffMediator;
+        return staff != null && staff.CurrentTool != null && staff.CurrentTool.Model.ToolCategory == category;
     }
 
     private IEnumerator UpdateTasks()

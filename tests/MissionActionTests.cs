@@ -101,7 +101,7 @@ public class MissionActionTests : IDisposable
     }
 
     [Fact]
-    public void FirefighterBreaksALockedDoorWithTheAxeAndGivesItBack()
+    public void FirefighterBreaksALockedDoorOnlyWithTheAxeAndGivesItBack()
     {
         AxeMediator axe = Hold<AxeMediator>(_firefighter, new Axe());
         AccessPointTarget target;
@@ -140,6 +140,14 @@ public class MissionActionTests : IDisposable
         Assert.Equal(2, unequips.Count);
         Assert.Null(_firefighter.CurrentTool);
         Assert.True(target.Indicator.gameObject.activeSelf);
+
+        // No axe in hand: the task ends unbegun and the locked door stays whole.
+        door = NewDoor(true, out target);
+        Give(_firefighter, new BreakDoorTask(_firefighter, target));
+        Host.Step(30);
+        Assert.Null(Commands.GetCurrentTask(_firefighter));
+        Assert.Equal(100f, door.Health);
+        Assert.Equal(2, uses.Count);
     }
 
     [Fact]

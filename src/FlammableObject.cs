@@ -74,7 +74,7 @@ public class FlammableObject : MonoBehaviour
             return;
         }
 
-        var dt = Time.deltaTime;
+        var dt = AppManager.Time.MissionTime.DeltaTime;
         Intensity = Mathf.Min(Intensity + IntensityGrowth * dt, MaxIntensity);
         Temperature = Mathf.Min(Temperature + Intensity * HeatingRate * dt, MaxTemperature);
         Mass = Mathf.Max(Mass - Intensity * BurnRate * dt, 0);

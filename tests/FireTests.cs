@@ -8,6 +8,8 @@ public class FireTests
     public FireTests()
     {
         TestWorld.Reset();
+        // Fires burn on the mission clock, which the map pauses; a test before may have left it so.
+        AppManager.Time.MissionTime.IsPaused = false;
     }
 
     static FlammableObject Flammable(float x, float z, float temperature = 20f)
@@ -39,6 +41,13 @@ public class FireTests
         Assert.True(manager.IsNearFire(Vector3.zero));
         Assert.False(manager.IsNearFire(new Vector3(-8, 0, 0)));
         Assert.Equal(new[] { near }, manager.GetNearbyFireAndNeighbors(Vector3.zero));
+
+        // Nothing grows or spreads while the mission clock is paused.
+        AppManager.Time.MissionTime.IsPaused = true;
+        Host.Step(30 * 60);
+        Assert.Equal(0f, burning.Intensity);
+        Assert.Equal(20f, near.Temperature);
+        AppManager.Time.MissionTime.IsPaused = false;
 
         // The fire heats its neighbour until it catches, not the one behind the wall.
         Host.Step(30 * 60);

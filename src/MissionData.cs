@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// What a mission is: its kind, name, what it asks of the player, its music and its scene.
+/// What a mission is: its kind, name, what it asks of the player, its music, its scene and the experience it gives.
 /// </summary>
 [Serializable]
 public class MissionData
@@ -20,4 +20,5 @@ public class MissionData
     public bool MedicalRequirement;
     public MusicTrackName MusicTrackName;
     public SceneConfig.Scene Scene;
+    public float Experience;
 }

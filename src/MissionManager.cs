@@ -6,8 +6,9 @@ using System.Linq;
 public class MissionManager : IManager
 {
     /// <summary>
-    /// The current mission has ended: the staff of its vehicles are told so and the game returns
-    /// to the map.
+    /// The current mission has ended: the staff of its vehicles are told so, the survivors gain
+    /// the mission and its experience, each rank upgrade this makes available is offered, and the
+    /// game returns to the map.
     /// </summary>
     public void EndMission()
     {
@@ -16,6 +17,18 @@ public class MissionManager : IManager
 
         Staff[] staffPresent = mission.GetAttendingVehicles().SelectMany(vehicle => vehicle.AssociatedStaff).ToArray();
         AppManager.EventAggregator.Publish(new MissionCompletedMessage(mission, staffPresent));
+
+        foreach (Staff staffMember in staffPresent.Where(staff => !staff.IsDead))
+        {
+            RankUpgrade[] available = staffMember.RankUpgrades.Where(upgrade => upgrade.IsAvailable(staffMember)).ToArray();
+            staffMember.CompletedMissions++;
+            staffMember.Experience += mission.Data.Experience;
+
+            foreach (RankUpgrade upgrade in staffMember.RankUpgrades.Where(upgrade => upgrade.IsAvailable(staffMember)).Except(available))
+            {
+                AppManager.EventAggregator.Publish(new Fragment.RankUpMessage(upgrade));
+            }
+        }
 
         GameStateControl.Instance.SetStateByType(GameState.Type.Map);
     }

@@ -27,6 +27,7 @@ public abstract class Staff : Unit
     private StaffStats _stats;
     private List<Talent> _talents = new List<Talent>();
     private List<UnitCommand> _skills = new List<UnitCommand>();
+    private RankUpgrade[] _rankUpgrades;
 
     /// <summary>
     /// Takes the template's name key, type, rank and picture; health starts at the maximum.
@@ -115,6 +116,14 @@ public abstract class Staff : Unit
         get { return _skills.ToArray(); }
     }
 
+    /// <summary>
+    /// The upgrades to the ranks above the member's starting rank, made on first use.
+    /// </summary>
+    public RankUpgrade[] RankUpgrades
+    {
+        get { return _rankUpgrades ?? (_rankUpgrades = StaffContainer.Instance.CreateRankUpgrades(this)); }
+    }
+
     public string GetPortraitSpriteName(GUIHelper.PortraitSize size)
     {
         return GUIPicture + "_" + size.ToString().ToLowerInvariant();
@@ -130,9 +139,17 @@ public abstract class Staff : Unit
 
     /// <summary>
     /// Merges the talent's stats (none when Stats is null) into this member's and adds its skills.
+    /// A talent of one of the member's rank upgrades takes that upgrade and gives its rank.
     /// </summary>
     public void ApplyTalent(Talent talent)
     {
+        RankUpgrade upgrade = RankUpgrades.FirstOrDefault(u => u.Talent1 == talent || u.Talent2 == talent);
+        if (upgrade != null)
+        {
+            upgrade.TakenTalent = talent;
+            StaffRank = upgrade.StaffRank;
+        }
+
         if (talent.Stats != null)
         {
             _stats.Merge(talent.Stats);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using JetBrains.Annotations;
 using UnityEngine;
 using Fragment.R2.PlayerProgression;
@@ -13,6 +14,12 @@ public class StaffContainer : ScriptableObject
     [HideInInspector] 
     [SerializeField]
     public List<StaffTemplate> AllStaff = new List<StaffTemplate>();
+
+    /// <summary>
+    /// The experience that each rank above Trainee needs, from Junior up.
+    /// </summary>
+    [SerializeField]
+    public List<float> RankExperience = new List<float>();
     
     public static StaffContainer Instance
     {
@@ -58,6 +65,32 @@ public class StaffContainer : ScriptableObject
     public void RemoveStaff(StaffTemplate template)
     {
         AllStaff.Remove(template);
+    }
+
+    /// <summary>
+    /// The member's upgrades to the ranks above its own: for the n-th rank above Trainee, the
+    /// talents of its staff type named TYPE_TALENT_RANK_n_A and TYPE_TALENT_RANK_n_B (the first of
+    /// each name by class name), at the experience the rank needs.
+    /// </summary>
+    public RankUpgrade[] CreateRankUpgrades(Staff staff)
+    {
+        string prefix = staff.Type.ToString().ToUpperInvariant() + "_TALENT_RANK_";
+        Talent[] talents = typeof(Talent).Assembly.GetTypes()
+            .Where(type => type.IsSubclassOf(typeof(Talent)) && type.GetConstructor(Type.EmptyTypes) != null)
+            .OrderBy(type => type.Name, StringComparer.Ordinal)
+            .Select(type => (Talent)Activator.CreateInstance(type))
+            .Where(talent => talent.Name.StartsWith(prefix))
+            .ToArray();
+
+        var upgrades = new List<RankUpgrade>();
+        for (Staff.Rank rank = staff.StaffRank + 1; rank <= Staff.Rank.Chief && (int)rank <= RankExperience.Count; rank++)
+        {
+            string name = prefix + (int)rank + "_";
+            upgrades.Add(new RankUpgrade(talents.First(talent => talent.Name == name + "A"), talents.First(talent => talent.Name == name + "B"),
+                rank, RankExperience[(int)rank - 1], staff));
+        }
+
+        return upgrades.ToArray();
     }
 
     /// <summary>

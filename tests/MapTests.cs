@@ -151,6 +151,34 @@ public class MapTests : IDisposable
     }
 
     [Fact]
+    public void MissionEndGivesExperienceAndTheRankUpThatItMakesAvailable()
+    {
+        Vehicle engine = Data.PlayerVehicles.OfType<FireEngine>().Single();
+        Staff member = engine.AssociatedStaff.Single();
+        Dispatch dispatch = _map.MissionSpawner.SpawnDispatch();
+        Mediator(engine).Dispatch(dispatch);
+        dispatch.Accept();
+        Host.Step(3);
+        var rankUps = Listen<RankUpMessage>();
+
+        StateObjectHolder.GetActiveStateObjectHolder().GetManager<MissionManager>().EndMission();
+        Host.Step(2);
+
+        Assert.Equal(1, member.CompletedMissions);
+        Assert.Equal(100f, member.Experience);
+        RankUpgrade rankUp = rankUps.Single().RankUp;
+        Assert.Same(member, rankUp.ReceivingStaff);
+        Assert.Equal(Staff.Rank.Junior, rankUp.StaffRank);
+        Assert.Contains("Firefighter Mark Jensen has gained a rank! Choose a talent for them: ", Host.GUIShown);
+        Host.ClickButton("FIRE HYDRAULICS TRAINING\nSets up hoses and pumps 20% faster.");
+        Host.Step();
+        Assert.Equal(Staff.Rank.Junior, member.StaffRank);
+        Assert.IsType<FireHydraulicsTraining>(rankUp.TakenTalent);
+        Assert.Same(rankUp, member.RankUpgrades[0]);
+        Assert.Equal(Staff.Rank.Regular, member.RankUpgrades[1].StaffRank);
+    }
+
+    [Fact]
     public void SpawnerCreatesDispatchesAsMapTimeRunsAndTheListFollows()
     {
         var list = new GameObject("List").AddComponent<DispatchList>();

@@ -17,8 +17,8 @@ public class MissionActionTests : IDisposable
     readonly ParamedicMediator _paramedic;
 
     /// <summary>
-    /// The engine, with a firefighter and a paramedic, is sent to a dispatch from the map; once it
-    /// is on site the mission is entered.
+    /// The engine, with a firefighter and a paramedic, is sent to a dispatch from the map; accepting
+    /// it enters the mission.
     /// </summary>
     public MissionActionTests()
     {
@@ -36,11 +36,7 @@ public class MissionActionTests : IDisposable
         AppManager.Game.Dispatch.AddDispatch(dispatch);
         var sent = (DispatchVehicleMediator)map.GetMediator(engine);
         sent.Dispatch(dispatch);
-        sent.CurrentStatus = Unit.Status.OnMission;
-
-        AppManager.Game.CurrentMission = dispatch.Mission;
-        SceneConfig.SetSceneForState(GameState.Type.Mission, SceneConfig.Scene.SuburbanFarm);
-        Control.SetStateByType(GameState.Type.Mission);
+        dispatch.Accept();
         Host.Step(3);
         _firefighter = (FirefighterMediator)Holder.GetMediator(firefighter);
         _paramedic = (ParamedicMediator)Holder.GetMediator(paramedic);
@@ -92,12 +88,6 @@ public class MissionActionTests : IDisposable
         target.RelatedDoor = door;
         target.Indicator = new GameObject("Indicator").AddComponent<AccessPointIndicator>();
         return door;
-    }
-
-    static Animator AnimatorOf<T>(GameObject view, IMediator mediator) where T : InWorldObjectAnimator
-    {
-        view.AddComponent<T>().Mediator = mediator;
-        return view.GetComponent<Animator>();
     }
 
     [Fact]
@@ -196,9 +186,7 @@ public class MissionActionTests : IDisposable
         node.parent = _paramedic.CurrentView.transform;
         node.localPosition = new Vector3(0f, 1f, 0.5f);
         StretcherMediator stretcher = Hold<StretcherMediator>(_paramedic, new Stretcher());
-        Animator paramedicAnimator = AnimatorOf<ParamedicAnimator>(_paramedic.CurrentView.gameObject, _paramedic);
-        var stretcherAnimator = stretcher.CurrentView.gameObject.AddComponent<StretcherAnimator>();
-        stretcherAnimator.CurrentStretcher = stretcher;
+        Animator paramedicAnimator = _paramedic.CurrentView.GetComponent<Animator>();
         var setups = Listen<SetupStretcherMessage>();
         var activations = Listen<ActivateStretcherMessage>();
         var equips = Listen<ToolEquipMessage>();
@@ -279,8 +267,8 @@ public class MissionActionTests : IDisposable
     [Fact]
     public void StaffAnimatorsFollowTheirOwnUnitsMessages()
     {
-        Animator animator = AnimatorOf<ParamedicAnimator>(_paramedic.CurrentView.gameObject, _paramedic);
-        Animator other = AnimatorOf<ParamedicAnimator>(new GameObject("Other"), _firefighter);
+        Animator animator = _paramedic.CurrentView.GetComponent<Animator>();
+        Animator other = _firefighter.CurrentView.GetComponent<Animator>();
         ToolMediator medKit = (ToolMediator)Holder.GetMediator(new MedKit());
         ToolMediator kit = (ToolMediator)Holder.GetMediator(new DoctorKit());
         var stretcher = (StretcherMediator)Holder.GetMediator(new Stretcher());
@@ -320,8 +308,8 @@ public class MissionActionTests : IDisposable
         Assert.False(animator.GetBool(ParamedicAnimator.UseStretcherName));
         Assert.True(animator.GetBool(ParamedicAnimator.InsertStretcherName));
 
-        var stretcherView = new GameObject("Stretcher");
-        stretcherView.AddComponent<StretcherAnimator>().CurrentStretcher = stretcher;
+        stretcher.CreateToolView(_paramedic.CurrentView.transform);
+        GameObject stretcherView = stretcher.CurrentView.gameObject;
         events.Publish(new UnitSpeedChangedMessage(2f, stretcher));
         events.Publish(new InsertStretcherMessage(_paramedic, stretcher));
         Assert.Equal(2f, stretcherView.GetComponent<Animator>().GetFloat("Speed"));

@@ -265,6 +265,10 @@ public class MissionTests : IDisposable
         Vehicle carrier = VehicleContainer.Instance.ConstructVehicle(new VehicleTemplate(VehicleTemplate.Type.WaterCarrier));
         carrier.VehicleColor = VehicleColorContainer.Instance.VehicleColors[2];
         var mediator = Mediator<WaterCarrierMediator>(carrier);
+        var own = Assert.IsType<WaterCarrierView>(mediator.CurrentView);
+        Assert.Same(carrier.AssociatedPump, ((WaterCarrierTarget)own.VehicleTarget).Pump);
+        Vehicle tender = VehicleContainer.Instance.ConstructVehicle(new VehicleTemplate(VehicleTemplate.Type.WaterTender));
+        Assert.IsType<WaterTenderView>(Mediator<WaterTenderMediator>(tender).CurrentView);
 
         // A water carrier as its prefab would be: body, callsign plates, wheels, doors and the point
         // where hoses are connected.

@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// What a mission is: its kind, name, what it asks of the player, its music, its scene and the experience it gives.
+/// What a mission is: its kind, name, what it asks of the player, its music, its scene and the
+/// experience it gives.
 /// </summary>
 [Serializable]
 public class MissionData

@@ -91,7 +91,7 @@ public class ParticleControls
         ControlledParticleSystem.playbackSpeed = _overallSpeed*t*EffectOnOverallSpeed + _overallSpeed*(1-EffectOnOverallSpeed);
         // massFactor is applied squared, so a massFactor of 0.5 gives quarter-size particles.
         ControlledParticleSystem.startSize = (_startingSize*t*EffectOnStartingSize + _startingSize*(1-EffectOnStartingSize))*massFactor*massFactor*time;
-        ControlledParticleSystem.startSpeed = _startingSpeed*t*EffectOnStartingSpeed + _startingSpeed*(1-EffectOnStartingSpeed)*massFactor;
+        ControlledParticleSystem.startSpeed = (_startingSpeed*t*EffectOnStartingSpeed + _startingSpeed*(1-EffectOnStartingSpeed))*massFactor;
         ControlledParticleSystem.emissionRate = (_emissionRate*t*EffectOnEmissionRate + _emissionRate*(1-EffectOnEmissionRate))*time;
         float alpha = _colorAlpha*t*EffectOnColorAlpha + _colorAlpha*(1-EffectOnColorAlpha);
         _newColor.a = alpha;

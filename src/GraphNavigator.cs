@@ -73,13 +73,11 @@ public class GraphNavigator : MonoBehaviour
 
 	void OnDrawGizmos ()
 	{
-		if (_path == null || _path.Length == 0) {
-			return;
-		}
-
-		for (int i = 0; i < _path.Length - 1; i++) {
-			Gizmos.color = Color.green;
-			Gizmos.DrawLine (_path[i], _path[i + 1]);
+		if (_path != null) {
+			for (int i = 0; i < _path.Length - 1; i++) {
+				Gizmos.color = Color.green;
+				Gizmos.DrawLine (_path[i], _path[i + 1]);
+			}
 		}
 
 		if (_calculatedPath == null) {

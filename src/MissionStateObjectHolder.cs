@@ -155,11 +155,12 @@ public class MissionStateObjectHolder : StateObjectHolder {
         IMediator result;
         _mediators.TryGetValue(model, out result);
 
-        // A failed creation is cached as null, so the next call creates again and the Add then
-        // throws on the duplicate key.
+        // A failed creation is not cached, so the next call tries again.
         if (result == null) {
             result = CreateMediator(model);
-            _mediators.Add(model, result);
+            if (result != null) {
+                _mediators.Add(model, result);
+            }
         }
 
         return result;
@@ -184,6 +185,8 @@ public class MissionStateObjectHolder : StateObjectHolder {
 
         //destroy all mediators
         foreach (KeyValuePair<IModel, IMediator> pair in _mediators) {
+            // AddModel keeps a null for a model with no mediator type; it has nothing to destroy.
+            if (pair.Value == null) continue;
             // The view is destroyed before the mediator is discarded, the same order as in
             // RemoveUnit.
             pair.Value.DestroyView();

@@ -11,9 +11,6 @@ public class ShowEquipmentItemTooltip : ShowTooltip
 
     protected override void InitTooltip()
     {
-        // Clears any text on each hover start, so the tooltip is empty unless SetTooltip runs
-        // again afterwards.
-        SetTooltip(string.Empty, 0, 1);
         base.InitTooltip();
     }
 

@@ -71,8 +71,8 @@ public class Slider : MonoBehaviour
     {
         _slider.value = 0;
         _previousValue = 0;
-        // Shows the raw value here, while later changes use the percentage format.
-        _amount.text = _slider.value.ToString();
+        // The same whole percentage format as later changes.
+        _amount.text = _slider.value.ToString("P0");
         _previousValues.Clear();
     }
 

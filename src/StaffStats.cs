@@ -172,10 +172,8 @@ public class StaffStats
 
     public override int GetHashCode()
     {
-        // This includes object.GetHashCode, which is reference-based unless overridden, so equal
-        // stats held in different instances can hash differently.
-        return base.GetHashCode() ^
-                MergeType.GetHashCode() ^
+        // Built from the values Equals compares, so equal stats hash alike.
+        return MergeType.GetHashCode() ^
                 Salary ^
                 (int)MaxHealth ^
                 (int)SetupSpeed;

@@ -53,7 +53,7 @@ public class VehicleHull : MonoBehaviour
 
 		// Retained speed drifts toward current speed, at most SuspensionStrength of max speed per
 		// second, so the hull settles back upright.
-		_retainedSpeed -= Mathf.Min( _speedDelta, SuspensionStrength * Mathf.Sign( _speedDelta ) * _maxSpeed ) * Time.deltaTime;
+		_retainedSpeed -= Mathf.Sign( _speedDelta ) * Mathf.Min( Mathf.Abs( _speedDelta ), SuspensionStrength * _maxSpeed ) * Time.deltaTime;
 	}
 
 	public void Attach( VehicleView vehicle )

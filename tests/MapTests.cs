@@ -268,6 +268,9 @@ public class MapTests : IDisposable
         Assert.Equal(Unit.Status.AtStation, vehicles[0].CurrentStatus);
         Assert.Empty(dispatch.Mission.GetAttendingVehicles());
         Assert.Equal("At station", items[0].StatusLabel.text);
+
+        dispatch.AddVehicle(vehicles[1]);
+        Assert.Equal(Mediator(vehicles[1]), added.Last());
     }
 
     [Fact]
@@ -286,7 +289,9 @@ public class MapTests : IDisposable
         Assert.Equal(new[] { "dispatch_f_medicalemergency" }, medical.GetDispatchSounds());
         Assert.Equal("Medical emergency", medical.GetDispatchTexts());
         // With no vehicle sent, accepting does not enter the mission.
+        Assert.False(medical.IsAccepted);
         medical.Accept();
+        Assert.Equal(Dispatch.Status.Accepted, medical.CurrentStatus);
         Assert.Same(medical, accepted.Single().Dispatch);
         Assert.Equal(GameState.Type.Map, MonoSingleton<GameStateControl>.Instance.CurrentState.StateType);
         Assert.Null(AppManager.Game.CurrentMission);

@@ -137,6 +137,21 @@ public class MissionTests : IDisposable
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<StaffView>());
         Assert.DoesNotContain(_engine.AssociatedTools.Concat<IModel>(_crew).Concat(new IModel[] { _engine, _engine.Driver }), Registered);
         Assert.True(Registered(ambulance));
+
+        // A model with no mediator type gets none, asked twice, and the scene still goes down.
+        var unmapped = new Unmapped();
+        Assert.Null(holder.GetMediator(unmapped));
+        Assert.Null(holder.GetMediator(unmapped));
+        Control.SetStateByType(GameState.Type.Map);
+        Host.Step(3);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<VehicleView>());
+    }
+
+    class Unmapped : IModel
+    {
+        public void Reset()
+        {
+        }
     }
 
     [Fact]

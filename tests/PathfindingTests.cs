@@ -108,6 +108,15 @@ public class PathfindingTests
         Assert.False(Paths.IsClosestNodeReserved(p, b, PathfinderType.Human));
         Assert.True(Paths.IsClosestNodeWalkable(p, b, PathfinderType.Human));
         Assert.Equal(10, a.ReservedNodeTag);
+
+        // Users that are gone hand their tags on, so tags stay within the 32 a node holds.
+        for (int i = 0; i < 30; i++)
+        {
+            var truck = new GameObject("Truck").AddComponent<AstarVehicleMover>();
+            Paths.ReserveNodes(new Bounds(Vector3.zero, Vector3.zero), box, truck, PathfinderType.Vehicle);
+            Assert.Equal(12, truck.ReservedNodeTag);
+            UnityEngine.Object.DestroyImmediate(truck.gameObject);
+        }
     }
 
     [Fact]
@@ -190,6 +199,14 @@ public class PathfindingTests
         system.AddConnection(new Connection { A = kitchen, B = yard });
 
         Assert.Equal(new IArea[] { hall, kitchen, yard }, system.GetAreas());
+        // A generated id skips one that an area was given in the editor.
+        Area porch = new GameObject("Porch").AddComponent<Area>(), shed = new GameObject("Shed").AddComponent<Area>();
+        porch.AreaBounds = shed.AreaBounds = new Bounds(new Vector3(50, 0, 0), Vector3.one);
+        shed._id = yard.Id + 1;
+        Host.Step();
+        Assert.Same(shed, Area.GetArea(yard.Id + 1));
+        Assert.NotEqual(shed.Id, porch.Id);
+        system.RemoveAreas(porch, shed);
         Assert.Same(kitchen, Area.GetAreaAtPoint(new Vector3(4, 0, 0)));
         Assert.Same(hall, Area.GetAreaAtPoint(new Vector3(-4, 0, 0)));
         Assert.Equal(new IArea[] { hall, yard }, kitchen.ConnectedAreas());

@@ -364,6 +364,14 @@ public class StationTests : IDisposable
         Assert.Same(injuries.RecoveredEvent, events[2].Event);
         Assert.Equal(3, events.Count);
         Assert.NotEqual(Unit.Status.AtStation, doomed.CurrentStatus);
+
+        // One hired while the map runs recovers too.
+        Firefighter hired = NewFirefighter("Ben");
+        Data.AddStaff(hired, Station1);
+        hired.CurrentStatus = Unit.Status.Injured;
+        hired.RemainingInjuryRecoveryTime = 10;
+        Host.Step(1, 30f);
+        Assert.Equal(Unit.Status.AtStation, hired.CurrentStatus);
     }
 
     [Fact]
@@ -387,6 +395,15 @@ public class StationTests : IDisposable
         tip.SendMessage("OnMouseExit");
         Assert.False(label().enabled);
 
+        // An equipment item keeps its text when hovered.
+        var item = new GameObject("Axe").AddComponent<ShowEquipmentItemTooltip>();
+        item.SetTooltip("Axe");
+        item.SendMessage("OnMouseEnter");
+        item.SendMessage("OnMouseOver");
+        Host.Step(20);
+        Assert.Equal("Axe", label().text);
+        item.SendMessage("OnMouseExit");
+
         var portrait = new GameObject("Portrait");
         portrait.SetActive(false);
         new GameObject("Sprite").AddComponent<UISprite>().transform.parent = portrait.transform;
@@ -402,5 +419,13 @@ public class StationTests : IDisposable
         var mask = portrait.GetComponentInChildren<UITexture>();
         Assert.Same(vehicle.GetPortraitMaskTexture(GUIHelper.PortraitSize.Small), mask.mainTexture);
         Assert.Equal(Color.red, mask.color);
+
+        // The mask is optional: a portrait without one is shown and hidden.
+        var bare = new GameObject("Bare portrait");
+        new GameObject("Sprite").AddComponent<UISprite>().transform.parent = bare.transform;
+        bare.AddComponent<VehiclePortrait>();
+        bare.SetActive(false);
+        Assert.False(bare.GetComponentsInChildren<UISprite>(true)[0].enabled);
+        Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
     }
 }

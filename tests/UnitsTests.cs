@@ -99,6 +99,7 @@ public class UnitsTests
             new StaffStats(100f, 50, 2f)
         });
         Assert.Equal(new StaffStats(144f, 55, 2f), stats);
+        Assert.Equal(new StaffStats(144f, 55, 2f).GetHashCode(), stats.GetHashCode());
 
         FirefighterStats firefighter = FirefighterBase();
         firefighter.Merge(new StaffStats(2f, 1, 1f, StatsMergeType.multiply));

@@ -184,6 +184,9 @@ public class UtilityTests
             Assert.True(File.Exists(Path.Combine(target, "a.txt")));
             Assert.False(File.Exists(Path.Combine(target, "a.meta")));
             Assert.Equal("b", File.ReadAllText(Path.Combine(target, "sub", "b.txt")));
+            // A file already there is kept unless it may be replaced.
+            Assert.Throws<IOException>(() => Toolkit.FileCopy(Path.Combine(source, "a.meta"), Path.Combine(target, "a.txt"), false));
+            Assert.Equal("a", File.ReadAllText(Path.Combine(target, "a.txt")));
         }
         finally
         {

@@ -54,7 +54,7 @@ namespace Fragment
         private Type _usingToolType;
         /// <summary>
         /// Only tools with their own AnimationName set this. It lets the next tool switch off the
-        /// previous one's bool.
+        /// previous one's bool, and OnEnable switch it on again.
         /// </summary>
         private string _previousAnimName = string.Empty;
 
@@ -112,13 +112,18 @@ namespace Fragment
         }
 
         /// <summary>
-        /// Pushes the cached carried and carry-tool state back to the Animator on every enable, so
-        /// the two match again after a disable. A null _carriedToolType only returns false.
+        /// Pushes the cached carried and carry-tool state, the map-based carry and a tool's own
+        /// carry animation, back to the Animator on every enable, so the two match again after a
+        /// disable. A null _carriedToolType only returns false.
         /// </summary>
         protected virtual void OnEnable()
         {
             SetBool(BeingCarriedName, BeingCarried);
             SetCarryToolVariable(_carriedToolType, true);
+            if (!string.IsNullOrEmpty(_previousAnimName))
+            {
+                SetBool(_previousAnimName, true);
+            }
         }
 
         private void HandleUnitSpeedChangedMessage(UnitSpeedChangedMessage obj)

@@ -67,7 +67,9 @@ namespace Fragment
 				path = path.Remove(0,7);
 			}
 			
-			path = path.Replace ("/","\\");
+			if (initial == "file://") {
+				path = path.Replace ("/","\\");
+			}
 			path = path.Insert(0, initial);
 			path = path.Trim();
 			
@@ -180,7 +182,7 @@ namespace Fragment
 		
 		/// <summary>
 		/// Skips the copy when both paths resolve to the same full path, since copying a file onto
-		/// itself fails. Otherwise the destination is overwritten.
+		/// itself fails. Otherwise an existing destination is overwritten only when replace is set.
 		/// </summary>
 		public static void FileCopy(string sourceFile, string destinationFile, bool replace )
 		{
@@ -189,7 +191,7 @@ namespace Fragment
 			string fullDestinationPath = Path.GetFullPath(destinationFile).TrimEnd(sep);
 			if (string.Compare (fullSourcePath, fullDestinationPath) != 0)
 			{
-				File.Copy(fullSourcePath, fullDestinationPath, true);
+				File.Copy(fullSourcePath, fullDestinationPath, replace);
 			}
 			
 		}

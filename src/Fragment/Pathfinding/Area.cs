@@ -86,7 +86,11 @@ namespace Fragment.Pathfinding {
 		/// </summary>
 		/// <returns>The new ID.</returns>
 		public static int GetNewId() {
-			// Static counter starting at 1, so generated ids are always positive.
+			// Static counter starting at 1, so generated ids are always positive. Ids that an area
+			// already holds, set in the editor or generated, are skipped.
+			while (Array.Exists(FindObjectsOfType<Area>(), area => area._id == _idCounter)) {
+				_idCounter++;
+			}
 			return _idCounter++;
 		}
 

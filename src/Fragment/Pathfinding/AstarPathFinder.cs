@@ -69,12 +69,21 @@ namespace Fragment.Pathfinding
             if (pathUser == null || pathUser.ReserveAction != ReserveAction.SetTag || pathUser.ReservedNodeTag > 0) return;
 
             // The tag is the user's index in the list plus CustomTagStart, so the tenth user added
-            // (index 9) gets tag 19; the list only grows, so tags stay stable per user.
+            // (index 9) gets tag 19; a user keeps its index, and the index of a user whose object
+            // is destroyed goes to the next new user, so tags stay within the 32 a node holds.
             var index = _tagList.IndexOf(pathUser);
             if (index < 0)
             {
-                index = _tagList.Count;
-                _tagList.Add(pathUser);
+                index = _tagList.FindIndex(user => user is UnityEngine.Object && (UnityEngine.Object)user == null);
+                if (index < 0)
+                {
+                    index = _tagList.Count;
+                    _tagList.Add(pathUser);
+                }
+                else
+                {
+                    _tagList[index] = pathUser;
+                }
             }
             pathUser.ReservedNodeTag = CustomTagStart + index;
         }

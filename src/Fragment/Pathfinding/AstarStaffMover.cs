@@ -64,11 +64,11 @@ namespace Fragment.Pathfinding
 
                 // Check if nextnode is walkable
                 var needRepathing = !IsNextNodeWalkable(ref nextNode);
-                // With stuck resolution enabled, a blocked next point ends this walk; a repath
+                // A blocked next point ends this walk; with stuck resolution enabled, a repath
                 // runs only if the stuck cannot be resolved.
-                if (needRepathing && _resolveStucks)
+                if (needRepathing)
                 {
-                    if (!ResolveStuck())
+                    if (!_resolveStucks || !ResolveStuck())
                     {
                         DoRepath();
                     }

@@ -162,6 +162,7 @@ namespace Fragment.R2
             {
                 Buses[i].isMuted = RestoreMutedState(BusNames[i]);
                 Buses[i].volume = RestoreVolume(BusNames[i]);
+                MasterAudio.SetBusVolumeByName(BusNames[i], Buses[i].volume);
             }
             OnStatusChanged();
         }

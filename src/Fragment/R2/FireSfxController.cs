@@ -81,8 +81,8 @@ namespace Fragment.R2
         private void HandleVariationReleased()
         {
             // StopAudio leaves _receivedVariation true, so an instance's own release never
-            // restarts it.
-            if (!_receivedVariation)
+            // restarts it; an object that is not burning stays silent.
+            if (!_receivedVariation && TargetFlammable.IsBurning)
                 StartAudio();
         }
 

@@ -27,8 +27,8 @@ namespace Fragment.R2 {
         }
 
         protected void OnEnable() {
-            // The array is read again on each enable, so staff added or dismissed while disabled
-            // are picked up on the next enable.
+            // The array is read on each enable and again on each frame, so staff added or
+            // dismissed are picked up at once.
             _staff = AppManager.Game.CurrentPlayerData.PlayerStaff;
         }
 
@@ -38,6 +38,7 @@ namespace Fragment.R2 {
         }
 
         protected void Update() {
+            _staff = AppManager.Game.CurrentPlayerData.PlayerStaff;
             for (int i = 0; i < _staff.Length; i++) {
                 ReduceInjuryTimer(_staff[i]);
             }

@@ -59,7 +59,7 @@ namespace Fragment.R2.DispatchSystem {
 			MapPosition = mapPosition;
 			// Cap read only by HasRoomForVehicle; neither AddVehicle overload checks it.
 			MaxVehicles = 4;
-			CurrentStatus = Status.Accepted;
+			CurrentStatus = Status.Created;
 			Mission = new Mission(MissionData);
 		}
 
@@ -162,6 +162,7 @@ namespace Fragment.R2.DispatchSystem {
 		}
 
 		public void Accept() {
+			CurrentStatus = Status.Accepted;
 			EventAggregator.Publish(new DispatchAcceptedMessage(this));
 		}
 
@@ -228,7 +229,7 @@ namespace Fragment.R2.DispatchSystem {
 		}
 
 		public void AddVehicle(Vehicle vehicle) {
-			_vehicles.Add(MediatorMap.GetMediator(vehicle));
+			AddVehicle(MediatorMap.GetMediator(vehicle));
 		}
 
 		public bool RemoveVehicle(DispatchVehicleMediator mediator) {

@@ -14,10 +14,16 @@ namespace Fragment.R2.GUI
             base.OnEnable();
             UpdateStatus();
 
-            // These are added on every enable with no matching removal, so each re-enable adds
-            // another call per selection change.
+            // Added on every enable and removed on every disable, so one call follows each
+            // selection change.
             SaveList.ItemSelected += HandleSelectionChanged;
             SaveList.ItemDeselected += HandleSelectionChanged;
+        }
+
+        protected void OnDisable()
+        {
+            SaveList.ItemSelected -= HandleSelectionChanged;
+            SaveList.ItemDeselected -= HandleSelectionChanged;
         }
 
         void HandleSelectionChanged(SaveSlotGUIItem item)

@@ -27,20 +27,24 @@ namespace Fragment.R2.GUI
         {
             // A serialized reference left empty is filled from the first matching component in the
             // children, this object included.
-            _portrait = _portrait ?? GetComponentInChildren<UISprite>();
-            _mask = _mask ?? GetComponentInChildren<UITexture>();
+            if (_portrait == null)
+                _portrait = GetComponentInChildren<UISprite>();
+            if (_mask == null)
+                _mask = GetComponentInChildren<UITexture>();
         }
 
         void OnEnable()
         {
             _portrait.enabled = true;
-            _mask.enabled = true;
+            if (_mask != null)
+                _mask.enabled = true;
         }
 
         void OnDisable()
         {
             _portrait.enabled = false;
-            _mask.enabled = false;
+            if (_mask != null)
+                _mask.enabled = false;
         }
 
         void UpdatePicture()

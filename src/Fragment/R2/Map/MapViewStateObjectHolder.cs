@@ -51,12 +51,11 @@ namespace Fragment.R2.Map {
                 foreach (Vehicle vehicle in vehicles) {
                     foreach (Staff staffMember in vehicle.AssociatedStaff) {
                         vehicle.AddStaffMemberToVehicle(staffMember);
-
-                        // Sits inside the staff loop, so each vehicle's tools are reset once for
-                        // every crew member, and never for a vehicle with no staff.
-                        foreach (ToolModel tool in vehicle.Tools)
-                            tool.Reset();
                     }
+
+                    // Each vehicle's tools are reset once, whatever its crew.
+                    foreach (ToolModel tool in vehicle.Tools)
+                        tool.Reset();
                 }
             }
 

@@ -204,7 +204,7 @@ public class MissionStateObjectHolder : StateObjectHolder {
         if (!AddUnit(vehicle)) return false;
 
         //remember: add if we need to clear in case of failure
-        var unitList = new List<Unit>();
+        var unitList = new List<IModel>();
 
         unitList.Add(vehicle);
 
@@ -228,11 +228,13 @@ public class MissionStateObjectHolder : StateObjectHolder {
                 failed = true;
                 break;
             }
+
+            unitList.Add(tool);
         }
 
-        // Rolls back the vehicle and staff added so far; tools that were added stay in the map.
+        // Rolls back the vehicle, staff and tools added so far.
         if (failed) {
-            foreach (Unit failedUnit in unitList) {
+            foreach (IModel failedUnit in unitList) {
                 RemoveUnit(failedUnit);
             }
         }

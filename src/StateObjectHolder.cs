@@ -184,7 +184,9 @@ public abstract class StateObjectHolder : MonoBehaviour {
     }
 
     private void DeleteObjects() {
-        RemoveFromDictionary(CurrentGameState);
+        // A rejected duplicate leaves the registered holder's entry in place.
+        if (GetStateObject(CurrentGameState) == gameObject)
+            RemoveFromDictionary(CurrentGameState);
     }
 
     protected virtual void RegisterEventListeners() {

@@ -34,7 +34,12 @@ public class MissionTests : IDisposable
         _engine = Data.PlayerVehicles.OfType<FireEngine>().First();
         _crew = Data.PlayerStaff.Take(2).ToArray();
         foreach (Staff staff in _crew)
+        {
+            // Each is moved off the vehicle it starts on, as a member has one vehicle.
+            if (staff.AssociatedVehicle != null)
+                staff.AssociatedVehicle.RemoveStaffMemberFromVehicle(staff);
             _engine.AddStaffMemberToVehicle(staff);
+        }
         _engine.ToolSlots[0].SetTool(_storage);
         _dispatch = new Dispatch(AppManager.Game.Dispatch.GetNextId(), MissionContainer.Instance.GetMissionInstanceData(2), Vector3.zero, 0);
         AppManager.Game.Dispatch.AddDispatch(_dispatch);

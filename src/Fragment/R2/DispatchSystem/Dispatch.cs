@@ -321,7 +321,8 @@ namespace Fragment.R2.DispatchSystem {
 			}
 
 			if (MissionData.Type == MissionData.MissionType.StoryMission) {
-				sb.Append(", ");
+				if (sb.Length > 0)
+					sb.Append(", ");
 				sb.Append(LocalizationHelper.Get("DISPATCH_OBJECTIVE_7", LocalizationHelper.Sheet.Map));
 			}
 

@@ -49,10 +49,6 @@ public class AccessHeight : UnitTask
             return;
         }
 
-        // The view calls this back once the ladder reaches the target, and the callback finishes
-        // the task.
-        HeightAccessedDelegate callback = new HeightAccessedDelegate(HeightAccessed);
-
         LadderVehicleView ladderVehicleView = PerformingUnit.CurrentView as LadderVehicleView;
         if (ladderVehicleView != null)
         {
@@ -61,7 +57,9 @@ public class AccessHeight : UnitTask
             StartHeightAccess += ladderVehicleView.ReachTarget;
         }
 
-        StartHeightAccess(callback, Target.Position);
+        // The view calls HeightAccessed back once the ladder reaches the target, which finishes
+        // the task.
+        StartHeightAccess(HeightAccessed, Target.Position);
     }
 
     public override void Update()

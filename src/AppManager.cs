@@ -169,7 +169,6 @@ public static class AppManager {
 		var go = new GameObject(typeof (T).Name) {
 			transform = {parent = Config.GetSystemObjectsParent()}
 		};
-		T c = go.AddComponent<T>();
-		return c;
+		return go.AddComponent<T>();
 	}
 }

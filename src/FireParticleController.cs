@@ -68,7 +68,7 @@ public class ParticleControls
     public void Start()
     {
         // Repeated calls don't reset _startTime, so the grow-in tween restarts only after a Stop.
-        if((_isStarted))
+        if (_isStarted)
             return;
         ControlledParticleSystem.enableEmission = true;
         _startTime = Time.time;

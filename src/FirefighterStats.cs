@@ -137,12 +137,12 @@ public class FirefighterStats : StaffStats
         FirefighterStats fStats = obj as FirefighterStats;
 
         if (fStats == null ||
-           !(MaxOxygen == fStats.MaxOxygen) ||
-           !(AirDamageThreshold == fStats.AirDamageThreshold) ||
-           !(ExtinguishingPower == fStats.ExtinguishingPower) ||
-           !(DoorBreakingEfficiency == fStats.DoorBreakingEfficiency) ||
-           !(ClimbingSpeed == fStats.ClimbingSpeed) ||
-           !(CarrySpeed == fStats.CarrySpeed))
+           MaxOxygen != fStats.MaxOxygen ||
+           AirDamageThreshold != fStats.AirDamageThreshold ||
+           ExtinguishingPower != fStats.ExtinguishingPower ||
+           DoorBreakingEfficiency != fStats.DoorBreakingEfficiency ||
+           ClimbingSpeed != fStats.ClimbingSpeed ||
+           CarrySpeed != fStats.CarrySpeed)
         {
             return false;
         }

@@ -39,8 +39,7 @@ public class FirefighterTalentGUI : MonoBehaviour
         }
 
         //Get last rank upgrade
-        int lastUpgrade = _rankUpgrades.Count;
-        RankUpgrade rankUp = _rankUpgrades[lastUpgrade - 1];
+        RankUpgrade rankUp = _rankUpgrades[_rankUpgrades.Count - 1];
         Staff affectedFirefighter = rankUp.ReceivingStaff;
 
         string info = "Firefighter " + affectedFirefighter.Name + " has gained a rank! Choose a talent for them: ";

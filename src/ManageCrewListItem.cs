@@ -27,14 +27,14 @@ public class ManageCrewListItem : MonoBehaviour
 	{
 		_staff = staff;
 		// A null staff hides every widget, so the row can stand as an empty slot.
-		bool flag = staff == null;
-		PortraitSprite.enabled = !flag;
-		NameLabel.enabled = !flag;
-		TypeLabel.enabled = !flag;
-		TypeSprite.enabled = !flag;
-		StatusLabel.enabled = !flag;
-		RankSprite.enabled = !flag;
-		RankLabel.enabled = !flag;
+		bool isEmpty = staff == null;
+		PortraitSprite.enabled = !isEmpty;
+		NameLabel.enabled = !isEmpty;
+		TypeLabel.enabled = !isEmpty;
+		TypeSprite.enabled = !isEmpty;
+		StatusLabel.enabled = !isEmpty;
+		RankSprite.enabled = !isEmpty;
+		RankLabel.enabled = !isEmpty;
 		if (staff != null)
 		{
 			PortraitSprite.spriteName = staff.GUIPicture;
@@ -42,7 +42,7 @@ public class ManageCrewListItem : MonoBehaviour
 			TypeSprite.spriteName = GUIHelper.GetSmallTypeSprite(staff.Type);
 			TypeLabel.text = staff.Type.ToString();
 			// Firefighters are shown in red and every other type in green.
-			TypeLabel.color = ((staff.Type != StaffTemplate.Type.Firefighter) ? Color.green : Color.red);
+			TypeLabel.color = staff.Type != StaffTemplate.Type.Firefighter ? Color.green : Color.red;
 			// Health is divided by 100 and multiplied back, so 75 shows as "Status: 75%".
 			StatusLabel.text = "Status: " + (staff.Health / 100f * 100f).ToString("G7") + "%";
 			RankSprite.spriteName = staff.RankGUIPicture;

@@ -77,20 +77,18 @@ public class ManageSelectedCrew : MonoBehaviour
 		_staff = staff;
 		// Deactivating the object hides the whole panel; it stays subscribed, so a later selection
 		// shows it again.
-		base.gameObject.SetActive(staff != null);
+		gameObject.SetActive(staff != null);
 		if (staff != null)
 		{
 			PortraitSprite.spriteName = staff.GetPortraitSpriteName(GUIHelper.PortraitSize.Medium);
 			NameLabel.text = staff.Name;
 			TypeSprite.spriteName = GUIHelper.GetSmallTypeSprite(staff.Type);
 			TypeLabel.text = staff.Type.ToString();
-			TypeLabel.color = ((staff.Type != StaffTemplate.Type.Firefighter) ? Color.green : Color.red);
-			float num = 100f;
+			TypeLabel.color = staff.Type != StaffTemplate.Type.Firefighter ? Color.green : Color.red;
 			// Shows the health with no percent sign, e.g. 75.
-			StatusLabel.text = (staff.Health / num * 100f).ToString("G7");
+			StatusLabel.text = (staff.Health / 100f * 100f).ToString("G7");
 			MissionLabel.text = "?";
-			RankItem[] ranks = _ranks;
-			foreach (RankItem rankItem in ranks)
+			foreach (RankItem rankItem in _ranks)
 			{
 				rankItem.SetRank(staff);
 			}

@@ -43,7 +43,7 @@ public class RankUpgrade
     /// </summary>
     public bool IsRankTaken()
     {
-        return (!(_takenTalent == null));
+        return _takenTalent != null;
     }
 
     /// <summary>
@@ -51,6 +51,6 @@ public class RankUpgrade
     /// </summary>
     public bool IsAvailable(Staff staff)
     {
-        return (!IsRankTaken() && staff.Experience >= RequiredExperience);
+        return !IsRankTaken() && staff.Experience >= RequiredExperience;
     }
 };

@@ -17,7 +17,6 @@ public class ShowEquipmentItemTooltip : ShowTooltip
     public override void SetTooltip(string text, int maxWidth = 0, int lineCount = 1)
     {
         // The command texts gathered above are not used here; only the given text is shown.
-        var tooltip = text;
-        base.SetTooltip(tooltip, maxWidth, lineCount);
+        base.SetTooltip(text, maxWidth, lineCount);
     }
 }

@@ -159,10 +159,10 @@ public class StaffStats
         StaffStats sStats = obj as StaffStats;
 
         if (sStats == null ||
-           !(MergeType == sStats.MergeType) ||
-           !(Salary == sStats.Salary) ||
-           !(MaxHealth == sStats.MaxHealth) ||
-           !(SetupSpeed == sStats.SetupSpeed))
+           MergeType != sStats.MergeType ||
+           Salary != sStats.Salary ||
+           MaxHealth != sStats.MaxHealth ||
+           SetupSpeed != sStats.SetupSpeed)
         {
             return false;
         }

@@ -84,8 +84,7 @@ public abstract class StateObjectHolder : MonoBehaviour {
         GameObject g = GetStateObject(ActiveGameState);
 
         if (g != null) {
-            StateObjectHolder holder = g.GetComponent<StateObjectHolder>();
-            return holder;
+            return g.GetComponent<StateObjectHolder>();
         }
 
         return null;
@@ -134,7 +133,7 @@ public abstract class StateObjectHolder : MonoBehaviour {
         ActiveGameState = CurrentGameState;
         Notify();
 
-        GameStateControl controll = MonoSingleton<GameStateControl>.Instance;
+        GameStateControl control = MonoSingleton<GameStateControl>.Instance;
     }
 
     protected void AddManager(IManager manager) {

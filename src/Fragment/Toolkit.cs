@@ -386,9 +386,7 @@ namespace Fragment
 		public static string GetProductName()
 		{
 			var paths = Application.dataPath.Split('/');
-			string path = paths[paths.Length-2];
-			
-			return path;
+			return paths[paths.Length-2];
 		}
 	}
 

@@ -53,8 +53,7 @@ namespace Fragment.R2
         /// </summary>
         private static PostEffectSettings CreateNewInstance()
         {
-            var instance = CreateInstance<PostEffectSettings>();
-            return instance;
+            return CreateInstance<PostEffectSettings>();
         }
     }
 }

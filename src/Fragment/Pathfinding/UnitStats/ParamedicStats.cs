@@ -119,10 +119,10 @@ namespace Fragment.Pathfinding.UnitStats
             ParamedicStats pStats = obj as ParamedicStats;
 
             if (pStats == null ||
-               !(CarrySpeed == pStats.CarrySpeed) ||
-               !(HealingPower == pStats.HealingPower) ||
-               !(TransferSpeed == pStats.TransferSpeed) ||
-               !(RevivalChance == pStats.RevivalChance))
+               CarrySpeed != pStats.CarrySpeed ||
+               HealingPower != pStats.HealingPower ||
+               TransferSpeed != pStats.TransferSpeed ||
+               RevivalChance != pStats.RevivalChance)
             {
                 return false;
             }

@@ -224,7 +224,7 @@ namespace Fragment.R2.Map.GUI
         /// </summary>
         int SortAscending(Transform left, Transform right)
         {
-            var l = left.GetComponent<DispatchInfoItem>();;
+            var l = left.GetComponent<DispatchInfoItem>();
             var r = right.GetComponent<DispatchInfoItem>();
 
             if (l.Id < r.Id)

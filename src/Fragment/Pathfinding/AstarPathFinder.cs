@@ -94,25 +94,25 @@ namespace Fragment.Pathfinding
         }
         public Vector3 GetClosestNodePosition(Vector3 position, bool isNodeFree)
         {
-            var nnContainsFns = new NNConstraint();
-            nnContainsFns.walkable = isNodeFree;
-            nnContainsFns.area = -1;
-            nnContainsFns.constrainArea = false;
-            nnContainsFns.constrainDistance = false;
-            nnContainsFns.constrainTags = false;
-            nnContainsFns.constrainWalkability = isNodeFree;
+            var constraint = new NNConstraint();
+            constraint.walkable = isNodeFree;
+            constraint.area = -1;
+            constraint.constrainArea = false;
+            constraint.constrainDistance = false;
+            constraint.constrainTags = false;
+            constraint.constrainWalkability = isNodeFree;
 
-            var nearest = AstarPath.active.GetNearest(position, nnContainsFns);
+            var nearest = AstarPath.active.GetNearest(position, constraint);
             return nearest.clampedPosition;
         }
 
-        public void GetPath(Vector3 startPosition, Vector3 endPosition, PathFindingSystem.OnPathCompleted OnPathCompleted, PathfinderType pathfinderType)
+        public void GetPath(Vector3 startPosition, Vector3 endPosition, PathFindingSystem.OnPathCompleted onPathCompleted, PathfinderType pathfinderType)
         {
             var tags = 1 << (int)pathfinderType;
 
             // Only one callback is held, so starting a second path before the first completes
             // replaces the first caller's callback.
-            _onCurrentPathCompleted = OnPathCompleted;
+            _onCurrentPathCompleted = onPathCompleted;
 
             // The tag mask has only the bit for the requested graph type set, so a path is
             // searched on that graph alone; a type value of 31 or more would overflow the int
@@ -294,9 +294,9 @@ namespace Fragment.Pathfinding
 
             // The node's tag is turned into a single-bit mask and checked against the reserver's
             // traversable tag mask.
-            var reserverTag = node == null ? 0 : 1 << node.Tags;
+            var nodeTagMask = node == null ? 0 : 1 << node.Tags;
 
-            return node == null ? false : node.IsWalkable && ((reserver.TraversableTags & reserverTag) != 0);
+            return node == null ? false : node.IsWalkable && ((reserver.TraversableTags & nodeTagMask) != 0);
         }
 
         public float GetNodeWidth(PathfinderType graphType)

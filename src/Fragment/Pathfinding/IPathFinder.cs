@@ -4,7 +4,7 @@ namespace Fragment.Pathfinding
 {
     public interface IPathFinder
     {
-        void GetPath(Vector3 startPosition, Vector3 endPosition, PathFindingSystem.OnPathCompleted OnPathCompleted, PathfinderType pathfinderType);
+        void GetPath(Vector3 startPosition, Vector3 endPosition, PathFindingSystem.OnPathCompleted onPathCompleted, PathfinderType pathfinderType);
         Vector3 GetClosestNodePosition(Vector3 position);
         float GetNodeWidth(PathfinderType graphType);
         INode GetClosestNode(Vector3 position, PathfinderType graphType);

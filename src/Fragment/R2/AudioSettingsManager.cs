@@ -33,10 +33,10 @@ namespace Fragment.R2
 
         private static void OnStatusChanged()
         {
-            var chd = StatusChanged;
-            if (chd != null)
+            var handler = StatusChanged;
+            if (handler != null)
             {
-                chd();
+                handler();
             }
         }
 

@@ -33,10 +33,10 @@ namespace Fragment.R2
                 _currentItemCount--;
 
                 var extinguisher = new PortableExtinguisher();
-                var pExtinguinguisherMediator = StateObjectHolder.GetActiveStateObjectHolder().GetMediator(extinguisher) as PortableExtinguisherMediator;
-                pExtinguinguisherMediator.ToolStorage = this;
+                var extinguisherMediator = StateObjectHolder.GetActiveStateObjectHolder().GetMediator(extinguisher) as PortableExtinguisherMediator;
+                extinguisherMediator.ToolStorage = this;
 
-                return pExtinguinguisherMediator;
+                return extinguisherMediator;
             }
 
             return null;

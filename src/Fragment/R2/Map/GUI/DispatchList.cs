@@ -205,12 +205,12 @@ namespace Fragment.R2.Map.GUI
             {
                 // Items with a larger Id come first, so if Ids grow with each new dispatch, Ids 3,
                 // 7, 5 lay out as 7, 5, 3.
-                ItemGrid.onCustomSort = this.SortAscending;
+                ItemGrid.onCustomSort = this.SortByIdDescending;
             }
             else if (ItemOrder == Sorting.OldestOnTop)
             {
                 // Items with a smaller Id come first, so Ids 3, 7, 5 lay out as 3, 5, 7.
-                ItemGrid.onCustomSort = this.SortDescending;
+                ItemGrid.onCustomSort = this.SortByIdAscending;
             }
             else
             {
@@ -222,7 +222,7 @@ namespace Fragment.R2.Map.GUI
         /// <summary>
         /// Returns 1 when left has the smaller Id, which puts larger Ids earlier.
         /// </summary>
-        int SortAscending(Transform left, Transform right)
+        int SortByIdDescending(Transform left, Transform right)
         {
             var l = left.GetComponent<DispatchInfoItem>();
             var r = right.GetComponent<DispatchInfoItem>();
@@ -237,7 +237,7 @@ namespace Fragment.R2.Map.GUI
         /// <summary>
         /// Returns -1 when left has the smaller Id, which puts smaller Ids earlier.
         /// </summary>
-        int SortDescending(Transform left, Transform right)
+        int SortByIdAscending(Transform left, Transform right)
         {
             var l = left.GetComponent<DispatchInfoItem>();
             var r = right.GetComponent<DispatchInfoItem>();

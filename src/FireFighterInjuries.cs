@@ -42,21 +42,21 @@ public static class FirefighterInjuries
 	/// </summary>
 	private static Talent StrainedMuscles()
 	{
-		// The description lists three stats, but the values below also lower Setup and Door
-		// Breaking speed by 5%.
+		// The description lists three stats, but the values below also take 5% off extinguishing
+		// power and door breaking efficiency.
 		return new Talent("Strained Muscles", "-5% Action Speed, Climbing Speed and Carrying Speed",
 
 						new FirefighterStats[]{ 
 							new FirefighterStats(
-							1.0f,	// Health	
-							1,		// HealthRegenMultiplier	
-							1.0f,	// wettnesMultiplier	
-							1.0f,	// DamageReduction	
-							0.95f,	// ActionSpeedMultiplier	
-							0.95f,	// ClimbingSpeedMultiplier	
-							0.95f,	// CarryingSpeedMultiplier	
-							0.95f,	// SetupSpeedMultiplier	
-							0.95f,	// DoorBreakingSpeedMultiplier	
+							1.0f,	// health	
+							1,		// salary	
+							1.0f,	// oxygen	
+							1.0f,	// airDamageThreshold	
+							0.95f,	// setupSpeed	
+							0.95f,	// extinguishingPower	
+							0.95f,	// doorBreakingEfficiency	
+							0.95f,	// climbingSpeed	
+							0.95f,	// carrySpeed	
 							StatsMergeType.multiply)	
 				        }
 					);
@@ -64,21 +64,21 @@ public static class FirefighterInjuries
 
 	private static Talent CutHand()
 	{
-		// Going by the values, Climbing and Carrying speed also fall by 5%, which the description
-		// does not say.
+		// Going by the values, extinguishing power and door breaking efficiency also fall by 5%,
+		// which the description does not say.
 		return new Talent("Cut Hand", "-5% Action Speed",
 
 						new FirefighterStats[]{ 
 							new FirefighterStats(
-							1.0f,	// Health	
-							1,		// HealthRegenMultiplier	
-							1.0f,	// wettnesMultiplier	
-							1.0f,	// DamageReduction	
-							0.95f,	// ActionSpeedMultiplier	
-							0.95f,	// ClimbingSpeedMultiplier	
-							0.95f,	// CarryingSpeedMultiplier	
-							1.0f,	// SetupSpeedMultiplier	
-							1.0f,	// DoorBreakingSpeedMultiplier	
+							1.0f,	// health	
+							1,		// salary	
+							1.0f,	// oxygen	
+							1.0f,	// airDamageThreshold	
+							0.95f,	// setupSpeed	
+							0.95f,	// extinguishingPower	
+							0.95f,	// doorBreakingEfficiency	
+							1.0f,	// climbingSpeed	
+							1.0f,	// carrySpeed	
 							StatsMergeType.multiply)	
 				        }
 					);
@@ -86,21 +86,21 @@ public static class FirefighterInjuries
 
 	private static Talent CrushedFingers()
 	{
-		// The values below also take 5% off Climbing and Carrying speed, beyond what the text
-		// shows.
+		// The values below also take 5% off extinguishing power and door breaking efficiency,
+		// beyond what the text shows.
 		return new Talent("Crushed Fingers", "-5% Action Speed",
 
 						new FirefighterStats[]{ 
 							new FirefighterStats(
-							1.0f,	// Health	
-							1,		// HealthRegenMultiplier	
-							1.0f,	// wettnesMultiplier	
-							1.0f,	// DamageReduction	
-							0.95f,	// ActionSpeedMultiplier	
-							0.95f,	// ClimbingSpeedMultiplier	
-							0.95f,	// CarryingSpeedMultiplier	
-							1.0f,	// SetupSpeedMultiplier	
-							1.0f,	// DoorBreakingSpeedMultiplier	
+							1.0f,	// health	
+							1,		// salary	
+							1.0f,	// oxygen	
+							1.0f,	// airDamageThreshold	
+							0.95f,	// setupSpeed	
+							0.95f,	// extinguishingPower	
+							0.95f,	// doorBreakingEfficiency	
+							1.0f,	// climbingSpeed	
+							1.0f,	// carrySpeed	
 							StatsMergeType.multiply)	
 				        }
 					);
@@ -108,20 +108,20 @@ public static class FirefighterInjuries
 
 	private static Talent DislocatedShoulder()
 	{
-		// Climbing and Carrying speed also take the 5% cut in the values below.
+		// Extinguishing power and door breaking efficiency also take the 5% cut in the values below.
 		return new Talent("Dislocated Shoulder", "-5% Action Speed",
 
 						new FirefighterStats[]{ 
 							new FirefighterStats(
-							1.0f,	// Health	
-							1,		// HealthRegenMultiplier	
-							1.0f,	// wettnesMultiplier	
-							1.0f,	// DamageReduction	
-							0.95f,	// ActionSpeedMultiplier	
-							0.95f,	// ClimbingSpeedMultiplier	
-							0.95f,	// CarryingSpeedMultiplier	
-							1.0f,	// SetupSpeedMultiplier	
-							1.0f,	// DoorBreakingSpeedMultiplier	
+							1.0f,	// health	
+							1,		// salary	
+							1.0f,	// oxygen	
+							1.0f,	// airDamageThreshold	
+							0.95f,	// setupSpeed	
+							0.95f,	// extinguishingPower	
+							0.95f,	// doorBreakingEfficiency	
+							1.0f,	// climbingSpeed	
+							1.0f,	// carrySpeed	
 							StatsMergeType.multiply)	
 				        }
 					);
@@ -133,15 +133,15 @@ public static class FirefighterInjuries
 
 						new FirefighterStats[]{ 
 							new FirefighterStats(
-								0.95f,	// Health	
-								1,		// HealthRegenMultiplier	
-								1.0f,	// wettnesMultiplier	
-								1.0f,	// DamageReduction	
-								1.0f,	// ActionSpeedMultiplier	
-								1.0f,	// ClimbingSpeedMultiplier	
-								1.0f,	// CarryingSpeedMultiplier	
-								1.0f,	// SetupSpeedMultiplier	
-								1.0f,	// DoorBreakingSpeedMultiplier	
+								0.95f,	// health	
+								1,		// salary	
+								1.0f,	// oxygen	
+								1.0f,	// airDamageThreshold	
+								1.0f,	// setupSpeed	
+								1.0f,	// extinguishingPower	
+								1.0f,	// doorBreakingEfficiency	
+								1.0f,	// climbingSpeed	
+								1.0f,	// carrySpeed	
 								StatsMergeType.multiply)	
 				        }
 					);
@@ -149,21 +149,20 @@ public static class FirefighterInjuries
 
 	private static Talent EyeTrauma()
 	{
-		// The 0.8 sits in ActionSpeedMultiplier while the text speaks of setup speed; the
-		// description and the values must be kept in step by hand.
+		// The description and the values must be kept in step by hand.
 		return new Talent("Eye Trauma", "-10% Health, -20% Setup Speed",
 
 						new FirefighterStats[]{ 
 							new FirefighterStats(
-								0.9f,	// Health	
-								1,		// HealthRegenMultiplier	
-								1.0f,	// wettnesMultiplier	
-								1.0f,	// DamageReduction	
-								0.8f,	// ActionSpeedMultiplier	
-								1.0f,	// ClimbingSpeedMultiplier	
-								1.0f,	// CarryingSpeedMultiplier	
-								1.0f,	// SetupSpeedMultiplier	
-								1.0f,	// DoorBreakingSpeedMultiplier	
+								0.9f,	// health	
+								1,		// salary	
+								1.0f,	// oxygen	
+								1.0f,	// airDamageThreshold	
+								0.8f,	// setupSpeed	
+								1.0f,	// extinguishingPower	
+								1.0f,	// doorBreakingEfficiency	
+								1.0f,	// climbingSpeed	
+								1.0f,	// carrySpeed	
 								StatsMergeType.multiply)	
 				        }
 					);
@@ -177,15 +176,15 @@ public static class FirefighterInjuries
 
 						new FirefighterStats[]{ 
 							new FirefighterStats(
-								0.9f,	// Health	
-								1,		// HealthRegenMultiplier	
-								1.0f,	// wettnesMultiplier	
-								1.0f,	// DamageReduction	
-								1.0f,	// ActionSpeedMultiplier	
-								1.0f,	// ClimbingSpeedMultiplier	
-								0.9f,	// CarryingSpeedMultiplier	
-								1.0f,	// SetupSpeedMultiplier	
-								0.9f,	// DoorBreakingSpeedMultiplier	
+								0.9f,	// health	
+								1,		// salary	
+								1.0f,	// oxygen	
+								1.0f,	// airDamageThreshold	
+								1.0f,	// setupSpeed	
+								1.0f,	// extinguishingPower	
+								0.9f,	// doorBreakingEfficiency	
+								1.0f,	// climbingSpeed	
+								0.9f,	// carrySpeed	
 								StatsMergeType.multiply)	
 				        }
 					);

@@ -62,7 +62,7 @@ namespace SaveGameSystem {
         public virtual bool IsManualSaveAllowed(int slot)
         {
             // Slot 0 is reserved for the autosave.
-            return slot > 0;
+            return slot > SaveSlot.Autosave;
         }
         #endregion
 
@@ -98,7 +98,7 @@ namespace SaveGameSystem {
         {
             // Slot 0 maps to autosave.save; every other slot number n maps to savegame{n}.save,
             // e.g. slot 3 gives savegame3.save.
-            if(slot == 0)
+            if(slot == SaveSlot.Autosave)
                 return SaveDirectory + "/autosave.save";
             return SaveDirectory + "/" + string.Format(SaveFileName, slot);
         }

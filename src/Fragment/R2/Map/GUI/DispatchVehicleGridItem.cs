@@ -97,7 +97,7 @@ namespace Fragment.R2.Map.GUI
 		#region Utility Methods
 
 		/// <summary>
-		/// Only compiled into editor builds, where calls to it are otherwise stripped.
+		/// Calls to it are compiled only into editor builds and stripped from the others.
 		/// </summary>
 		[Conditional("UNITY_EDITOR")]
 		void VerifyStructure()

@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3: saving to a slot and restoring from it, what is not saved, slot headers, errors and the
+/// Saving to a slot and restoring from it, what is not saved, slot headers, errors and the
 /// text dump. The save folder is a temporary directory.
 /// </summary>
 public class SaveGameTests : IDisposable
@@ -48,7 +48,7 @@ public class SaveGameTests : IDisposable
         public static string Label;
     }
 
-    /// <summary>Stands in for Talent (issue 6): its own fields are not saved.</summary>
+    /// <summary>Stands in for Talent: its own fields are not saved.</summary>
     [SaveInstanceFields(Visibilities.None)]
     public class TalentBase
     {
